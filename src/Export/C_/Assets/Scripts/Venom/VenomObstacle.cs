@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace jalvoLia
+{
+    public class VenomObstacle : VenomCommon
+    {
+        
+    }
+}

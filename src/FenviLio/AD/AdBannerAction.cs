@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace jalvoLia
+{
+    public class AdBannerAction : AdAction
+	{
+		public AdBannerAction ()
+		{
+		}
+	}
+	
+}

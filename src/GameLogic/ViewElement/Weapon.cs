@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace jalvoLia
+{
+	public struct WeaponVO
+	{
+		public int id;
+	}
+}

@@ -1,0 +1,15 @@
+public delegate void HippoVideoAdStart();
+public delegate void HippoVideoAdLoaded();
+public delegate void HippoVideoAdClick();
+public delegate void HippoVideoAdReward();
+public delegate void HippoVideoAdShow();
+public delegate void HippoVideoAdError(int errorcode, string errormsg);
+public delegate void HippoVideoAdClose();
+public delegate void HippoInterstitialAdLoaded();
+public delegate void HippoInterstitialAdShow();
+public delegate void HippoInterstitialAdClick();
+public delegate void HippoInterstitialAdClose();
+public delegate void HippoInterstitialAdError(int errorcode, string errormsg);
+public delegate void HippoBannerAdLoaded();
+public delegate void HippoBannerAdShow();
+public delegate void HippoBannerAdError(int errorcode, string errormsg);

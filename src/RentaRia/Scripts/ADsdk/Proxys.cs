@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Proxys
+{
+    public const string MAIN = "MAIN";
+    public const string GAMING = "GAMING";
+    public const string PROPERTY = "PROPERTY";
+}

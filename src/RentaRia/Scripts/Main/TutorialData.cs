@@ -1,0 +1,7 @@
+public enum TutorialType
+{
+    HowToPlay = 0,
+    OpenUpGradeView = 1,
+    UpGradePower = 2,
+    Finish = 3
+}
