@@ -104,8 +104,8 @@ namespace jalvoLia
                 btn.onClick.Invoke();
                 GameObject.DestroyImmediate(copy.gameObject);
                 btn.gameObject.SetActive(true);
-                GameGlobalData.TutorialState = TutorialType.DisPower;
-                SendNotification(TutorialProxy.TUTORIAL_SET_STEP);
+                GameGlobalData.TutorialState = (int)TutorialType.DisPower;
+                SendNotification(NotificationName.TUTORIAL_SET_STEP);
             });
 
             btn.gameObject.SetActive(false);
@@ -120,7 +120,7 @@ namespace jalvoLia
                 GameObject.DestroyImmediate(copy.gameObject);
                 btn.gameObject.SetActive(true);  
                 GameGlobalData.SetTutorialStat(TutorialType.Finish);
-                UIViewManager.Instance.HideView(UIViewManager.TUTORIAL_VIEW);
+                UIViewManager.Instance.HideView(UINameConst.TUTORIAL_VIEW);
             });
 
             btn.gameObject.SetActive(false);

@@ -68,7 +68,7 @@ namespace jalvoLia
                                 GameGlobalData.SetCurHeartCount(1);
                             }
                             Singleton<PlayerManager>.Instance.LeaderSpawn();
-                            Singleton<UIViewManager>.Instance.ShowView(UINameConst.BATTLE_VIEW, null);
+                            Singleton<UIViewManager>.Instance.ShowView(UINameConst.BATTLE_VIEW, (System.Action)null);
                         }
 
                         Singleton<UIViewManager>.Instance.ShowView(UINameConst.MAIN_VIEW, "MAIN_INIT");

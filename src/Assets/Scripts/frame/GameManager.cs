@@ -57,7 +57,8 @@ namespace jalvoLia
             if (adM.isTest == false)
             {
                 adM.InitSdk("YOUR_AD_APP_ID", "YOUR_AD_APP_KEY", "releaseAndoird", string.Empty);
-                adM.InitVideo<AdVideoAction>(new string[] { "YOUR_VIDEO_AD_UNIT_ID" });
+                adM.InitVideo<AdVideoAction>(new string[] { "YOUR_VIDEO_AD_UNIT_ID", "YOUR_VIDEO_AD_ID", "YOUR_REWARDED_AD_UNIT_ID", "REWARD_VIDEO_PLACEMENT_ID", "YOUR_AD_PLACEMENT_ID" });
+                adM.InitInterstitial<AdInterAction>(new string[] { "YOUR_INTERSTITIAL_AD_UNIT_ID" });
                 adM.CreateSDK(2);
                 adM.LoadVideo("YOUR_VIDEO_AD_UNIT_ID");
             }
@@ -71,6 +72,7 @@ namespace jalvoLia
             uiMInst.RegisterView("RESULT_VIEW", new ResultView());
             uiMInst.RegisterView("PROPERTY_VIEW", new PropertyView());
             uiMInst.RegisterView("DIALOG_VIEW", new DialogView());
+            uiMInst.RegisterView("GRADE_VIEW", new GradeView());
 
             uiMInst.Init();
             #endregion
@@ -105,7 +107,7 @@ namespace jalvoLia
         // Use this for initialization
         void Start()
         {
-            Singleton<UIViewManager>.Instance.ShowView("BACKGROUND_VIEW", "BG_INIT", null);
+            Singleton<UIViewManager>.Instance.ShowView("BACKGROUND_VIEW", "BG_INIT", (System.Action)null);
             ApplicationFacade.Instance.SendNotification("GAME_MAIN");
             Singleton<AudioManager>.Instance.PlayBgm("bgm_1");
             if (GameGlobalData.IsMusice == false)
@@ -117,7 +119,7 @@ namespace jalvoLia
             {
                 Singleton<GameJson>.Instance.InitTest();
                 Singleton<UIViewManager>.Instance.RegisterView("TEST_VIEW", new TestView());
-                Singleton<UIViewManager>.Instance.ShowView("TEST_VIEW", null);
+                Singleton<UIViewManager>.Instance.ShowView("TEST_VIEW", (System.Action)null);
             }
 
             #region 新手引导

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using MEC;
 using UnityEngine;
 
 namespace jalvoLia

@@ -1,7 +1,4 @@
-using BezierSolution;
 using DG.Tweening;
-using Framework.UI;
-using MEC;
 using UnityEngine;
 
 namespace jalvoLia

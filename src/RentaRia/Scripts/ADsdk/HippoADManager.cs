@@ -13,3 +13,4 @@ public delegate void HippoInterstitialAdError(int errorcode, string errormsg);
 public delegate void HippoBannerAdLoaded();
 public delegate void HippoBannerAdShow();
 public delegate void HippoBannerAdError(int errorcode, string errormsg);
+public delegate void HippoBannerAdClick();

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class Mediators
+public static class NotificationName
 {
     public const string MAIN = "MAIN";
     public const string BATTLE = "BATTLE";
@@ -61,4 +61,26 @@ public static class Mediators
     public const string SET_COIN = "SET_COIN";
     public const string SET_TEMPCOIN = "SET_TEMPCOIN";
     public const string SET_HEART = "SET_HEART";
+
+    public const string BATTLE_INIT = "BATTLE_INIT";
+    public const string BATTLE_BOSSTIPS = "BATTLE_BOSSTIPS";
+    public const string BATTLE_MARK = "BATTLE_MARK";
+
+    public const string GAME_MAIN = "GAME_MAIN";
+    public const string GAME_START = "GAME_START";
+    public const string GAME_PASS = "GAME_PASS";
+    public const string GAME_FAIL = "GAME_FAIL";
+    public const string GAME_CONTINUE = "GAME_CONTINUE";
+    public const string GAME_RESULT = "GAME_RESULT";
+
+    public const string MAIN_PORPERTY_UPGRADE = "MAIN_PORPERTY_UPGRADE";
+    public const string WEAPON_PORPERTY_UPGRADE = "WEAPON_PORPERTY_UPGRADE";
+    public const string COIN_PORPERTY_UPGRADE = "COIN_PORPERTY_UPGRADE";
+    public const string MAIN_PORPERTY_UPGRADE_FREE = "MAIN_PORPERTY_UPGRADE_FREE";
+    public const string WEAPON_PORPERTY_UPGRADE_FREE = "WEAPON_PORPERTY_UPGRADE_FREE";
+    public const string COIN_PORPERTY_UPGRADE_FREE = "COIN_PORPERTY_UPGRADE_FREE";
+    public const string PORPERTY_SHOW = "PORPERTY_SHOW";
+    public const string PORPERTY_UPGRADE_FREE_FAIL = "PORPERTY_UPGRADE_FREE_FAIL";
+
+    public const string TUTORIAL_SET_STEP = "TUTORIAL_SET_STEP";
 }

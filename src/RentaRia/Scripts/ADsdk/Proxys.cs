@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class Proxys
+public static class ProxyName
 {
     public const string MAIN = "MAIN";
     public const string GAMING = "GAMING";

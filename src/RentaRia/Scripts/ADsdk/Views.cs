@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class Views
+public static class UINameConst
 {
     public const string MAIN_VIEW = "MAIN_VIEW";
     public const string BATTLE_VIEW = "BATTLE_VIEW";

@@ -3,7 +3,7 @@ public struct LevelStruct
 {
 	public int Type;
 	public int[] CombineIDs;
-	public double[] InitPos;
+	public float[] InitPos;
 	public int BgID;
 	public int BarrierID;
 	public int ShowBound;

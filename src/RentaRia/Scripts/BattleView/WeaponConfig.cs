@@ -6,37 +6,37 @@ public struct WeaponStruct
     public string[] TitleName;
 	public string ImageName;
 	public int UnLockLevel;
-	public double FireDistance;
+	public float FireDistance;
 	public int FireDistanceOffset;
-	public double BulletSpeed;
+	public float BulletSpeed;
 	public int[] LevelMax;
 }
 
 public struct WeaponLevelStruct
 {
-	public double FireScale_1;
+	public float FireScale_1;
 	public string FireScaleCost_1;
 	public string FirePower_1;
 	public string FirePowerCost_1;
 
 
-	public double FireDistance_2;
+	public float FireDistance_2;
 	public string FireDistanceCost_2;
 	public string FirePower_2;
 	public string FirePowerCost_2;
 
-	public double FireWide_3;
+	public float FireWide_3;
 	public string FireWideCost_3;
 	public string FirePower_3;
 	public string FirePowerCost_3;
 
-	public double FireScale_4;
+	public float FireScale_4;
 	public string FireScaleCost_4;
 	public string FirePower_4;
 	public string FirePowerCost_4;
 
-	public double FireScale_5;
-	public double FireNetScale_5;
+	public float FireScale_5;
+	public float FireNetScale_5;
 	public string FireScaleCost_5;
 	public string FirePower_5;
 	public string FirePowerCost_5;
@@ -50,4 +50,6 @@ public enum MaxWeaponState
 	HasBeenFree = 2,
 	AdUse = 3,
 	HasBeenAdUse = 4,
+	None = UnUsed,
+	ReadyAdUse = AdUse,
 }

@@ -12,7 +12,8 @@ namespace jalvoLia
             Coin = 0, FloatCoin, SBullet, Ice, Shot, Wingman, Protect, ITEM_INDEX,
             WeakenVenom, FastFireRate, EnhanceBulletDamage,
             CoinBullet, SlowPlayer, EnhanceVenom, ExpandVenom,
-            COUNT, NONE
+            COUNT, NONE,
+            ReduceTimer = WeakenVenom, Shield = COUNT
         }
 
         private GameItemManager _gameItemMgr;

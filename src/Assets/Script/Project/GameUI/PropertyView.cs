@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using puremvcTemplate;
 
 namespace jalvoLia
 {

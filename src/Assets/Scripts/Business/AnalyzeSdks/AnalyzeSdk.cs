@@ -56,7 +56,7 @@ namespace jalvoLia
                 _umSdk.OnEvent(eventID,label);
         }
 
-        public void OnEventByArgs(string eventID,string[] args){
+        public void OnEventByArgs(string eventID,params string[] args){
             if (!IsTestUm)
                 _umSdk.OnEvent(eventID,args,_splitChar);
         }

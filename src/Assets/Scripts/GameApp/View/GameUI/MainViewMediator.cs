@@ -4,7 +4,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.U2D;
 using UnityEngine.UI;
 

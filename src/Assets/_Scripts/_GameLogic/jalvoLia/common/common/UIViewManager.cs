@@ -19,6 +19,10 @@ namespace jalvoLia
         public const int LAYER_MID = 60;
         public const int LAYER_SHORT = 80;
         public const int LAYER_SHORTEST = 90;
+        public static class LayerOrder
+        {
+            public const int UnderUI = LAYER_SPRITE;
+        }
         /// <summary>
         /// UI的缩放
         /// </summary>

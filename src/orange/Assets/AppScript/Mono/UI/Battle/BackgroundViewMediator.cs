@@ -39,10 +39,10 @@ namespace jalvoLia
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add(NotificationConst.BG_INIT);
-            list.Add(NotificationConst.BG_ZOOM);
-            list.Add(NotificationConst.BG_MOVE);
-            list.Add(NotificationConst.BG_CHANGE);
+            list.Add(NotificationName.BG_INIT);
+            list.Add(NotificationName.BG_ZOOM);
+            list.Add(NotificationName.BG_MOVE);
+            list.Add(NotificationName.BG_CHANGE);
 
             return list;
         }
@@ -51,16 +51,16 @@ namespace jalvoLia
         {
             switch (notification.Name)
             {
-                case NotificationConst.BG_INIT:
+                case NotificationName.BG_INIT:
                     SetBg();
                     SetBgTexture();
                     View.TranBgs[_curID].localScale = Vector3.one * ZOOM_0;
                     break;
-                case NotificationConst.BG_ZOOM:
+                case NotificationName.BG_ZOOM:
                     SetZoomBg((bool)notification.Body);
                     SetBgMove();
                     break;
-                case NotificationConst.BG_CHANGE:
+                case NotificationName.BG_CHANGE:
                     SetBgTexture();
                     break;
             }

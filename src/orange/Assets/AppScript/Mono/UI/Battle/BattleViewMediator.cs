@@ -42,17 +42,17 @@ namespace jalvoLia
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add(NotificationConst.BATTLE_INIT);
-            list.Add(NotificationConst.BATTLE_START_GAME);
-            list.Add(NotificationConst.BATTLE_SET_PROGRESS);
-            list.Add(NotificationConst.BATTLE_END_GAME);
-            list.Add(NotificationConst.BATTLE_EXIT_GAME);
-            list.Add(NotificationConst.BATTLE_PASS_GAME);
-            list.Add(NotificationConst.BATTLE_MARK);
-            list.Add(NotificationConst.BATTLE_HIDE);
-            list.Add(NotificationConst.SET_TEMPCOIN);
-            list.Add(NotificationConst.BATTLE_GAIN_ITEM);
-            list.Add(NotificationConst.BATTLE_BOSSTIPS);
+            list.Add(NotificationName.BATTLE_INIT);
+            list.Add(NotificationName.BATTLE_START_GAME);
+            list.Add(NotificationName.BATTLE_SET_PROGRESS);
+            list.Add(NotificationName.BATTLE_END_GAME);
+            list.Add(NotificationName.BATTLE_EXIT_GAME);
+            list.Add(NotificationName.BATTLE_PASS_GAME);
+            list.Add(NotificationName.BATTLE_MARK);
+            list.Add(NotificationName.BATTLE_HIDE);
+            list.Add(NotificationName.SET_TEMPCOIN);
+            list.Add(NotificationName.BATTLE_GAIN_ITEM);
+            list.Add(NotificationName.BATTLE_BOSSTIPS);
             return list;
         }
 
@@ -62,7 +62,7 @@ namespace jalvoLia
             switch (notification.Name)
             {
                 //on show
-                case NotificationConst.BATTLE_INIT:
+                case NotificationName.BATTLE_INIT:
                     //level
                     View.AnimWidgetLevel.Play(LEVEL_RECOVER);
                     SetLevel(GameGlobalData.CurLevel);
@@ -73,36 +73,36 @@ namespace jalvoLia
                     break;
 
                 //开始游戏       
-                case NotificationConst.BATTLE_START_GAME:
+                case NotificationName.BATTLE_START_GAME:
                     View.AnimWidgetLevel.Play(LEVEL_ZOOMOUT, ()=> {
                         View.AnimWidgetProgress.Play(LEVEL_PROGRESS);
                     });
                     break;
 
-                case NotificationConst.BATTLE_SET_PROGRESS:
+                case NotificationName.BATTLE_SET_PROGRESS:
                     SetProgress(GameGlobalData.GetCurHitCountPro());
                     break;
 
                 //end battle foo level
-                case NotificationConst.BATTLE_END_GAME:
+                case NotificationName.BATTLE_END_GAME:
                     View.AnimWidgetLevel.Play(LEVEL_ZOOMIN);
                     View.AnimWidgetProgress.Play(LEVEL_PROGRESS_MOVE, () =>
                     {
-                        SendNotification(NotificationConst.RESULT_INIT);
+                        SendNotification(NotificationName.RESULT_INIT);
                     });
                     View.ImgMark_1.DOFade(0f, 0.1f).SetAutoKill(true);
                     View.ImgMark_0.DOFade(0f, 0.1f).SetAutoKill(true);
                     break;
 
                 //退出游戏
-                case NotificationConst.BATTLE_EXIT_GAME:
+                case NotificationName.BATTLE_EXIT_GAME:
                     View.AnimWidgetProgress.transform.localPosition -= Vector3.one*3000;
                     View.AnimWidgetLevel.transform.localPosition -= Vector3.one*3000;
-                    SendNotification(NotificationConst.GAME_MAIN);
+                    SendNotification(NotificationName.GAME_MAIN);
                     break;
 
                 //战斗后成功 设置界面....
-                case NotificationConst.BATTLE_PASS_GAME:
+                case NotificationName.BATTLE_PASS_GAME:
                     View.ImgMark_1.DOFade(0.7f, 0.5f).SetAutoKill(true);
                     SetPlayerOff();
                     View.AnimWidgetProgress.Play(LEVEL_PROGRESS_BACK);
@@ -111,32 +111,32 @@ namespace jalvoLia
                         {
                             View.AnimWidgetLevel.Play(LEVEL_NEXT, () =>
                             {
-                                Singleton<UIViewManager>.Instance.ShowView(ViewName.RESULT_VIEW, NotificationConst.PASS_INIT, null);
+                                Singleton<UIViewManager>.Instance.ShowView(UINameConst.RESULT_VIEW, NotificationName.PASS_INIT, (System.Action)null);
                             });
                         });
                     });
                     break;
 
                 //update cur coin-TEM
-                case NotificationConst.SET_TEMPCOIN:
+                case NotificationName.SET_TEMPCOIN:
                     SetCurCoint();
                     break;
 
                 //遮挡背景
-                case NotificationConst.BATTLE_MARK:
+                case NotificationName.BATTLE_MARK:
                     float to = (bool)notification.Body ? 1 : 0;
                     View.ImgMark_0.DOFade(to, 0.5f).SetAutoKill(true).SetUpdate(UpdateType.Normal, true);
                     break;
 
                 //道具获取
-                case NotificationConst.BATTLE_GAIN_ITEM:
+                case NotificationName.BATTLE_GAIN_ITEM:
                     ItemBase item = (ItemBase)notification.Body;
                     UIItemIconRenderer icon = Object.Instantiate(Resources.Load<UIItemIconRenderer>("GameObject/UI/ItemIcon"), View.UIItemIconContent.transform);
                     View.UIItemIconContent.AppendChild(icon.transform);
                     icon.SetItem(item);
                     break;
 
-                case NotificationConst.BATTLE_HIDE:
+                case NotificationName.BATTLE_HIDE:
                     View.ImgMark_1.DOFade(0f, 0.1f).SetAutoKill(true);
                     View.ImgMark_0.DOFade(0f, 0.1f).SetAutoKill(true);
                     View.AnimWidgetProgress.Play(LEVEL_PROGRESS_BACK,() =>
@@ -147,7 +147,7 @@ namespace jalvoLia
                     break;
 
                     //boss 到来提示
-                case NotificationConst.BATTLE_BOSSTIPS:
+                case NotificationName.BATTLE_BOSSTIPS:
                     SetBossActive(true,(bool)notification.Body);
                     break;
 
