@@ -29,6 +29,13 @@ public static class Program
         camera.orthographic = true;
         camera.orthographicSize = Screen.height * CANVAS_SCALE / 2f;
         camera.transform.position = new Vector3(0, 0, -10);
+        // The walls around the battlefield that venoms and items bounce off, tagged as the code compares them.
+        float halfWidth = Screen.width * CANVAS_SCALE / 2f;
+        float halfHeight = camera.orthographicSize;
+        Wall("WallTop", new Vector2(0, halfHeight + 0.5f), new Vector2(halfWidth * 2 + 2, 1));
+        Wall("WallButtom", new Vector2(0, -halfHeight - 0.5f), new Vector2(halfWidth * 2 + 2, 1));
+        Wall("WallLeft", new Vector2(-halfWidth - 0.5f, 0), new Vector2(1, halfHeight * 2 + 2));
+        Wall("WallRight", new Vector2(halfWidth + 0.5f, 0), new Vector2(1, halfHeight * 2 + 2));
         var canvas = new GameObject("MainCanvas").AddComponent<Canvas>();
         _canvas = canvas.transform;
         _canvas.localScale = new Vector3(CANVAS_SCALE, CANVAS_SCALE, 1);
@@ -64,6 +71,14 @@ public static class Program
                 Console.WriteLine("! " + line + ": " + e.Message);
             }
         }
+    }
+
+    private static void Wall(string tag, Vector2 position, Vector2 size)
+    {
+        var wall = new GameObject(tag);
+        wall.tag = tag;
+        wall.transform.position = position;
+        wall.AddComponent<BoxCollider2D>().size = size;
     }
 
     private static void Run(string line)
@@ -116,6 +131,9 @@ public static class Program
     /// </summary>
     private static GameObject Target(string path)
     {
+        // "PATH#N" picks the N-th (from 0) of several objects with the same path, e.g. clones of one prefab.
+        int pick = path.LastIndexOf('#') > 0 ? int.Parse(path.Substring(path.LastIndexOf('#') + 1)) : -1;
+        path = pick >= 0 ? path.Substring(0, path.LastIndexOf('#')) : path;
         var found = new List<Transform>();
         foreach (var tran in ActiveUI())
         {
@@ -129,11 +147,15 @@ public static class Program
         {
             throw new Exception("no active object " + path);
         }
-        if (found.Count > 1)
+        if (pick >= found.Count)
         {
-            throw new Exception(path + " names " + found.Count + " objects, give more of the path");
+            throw new Exception(path + " names only " + found.Count + " objects");
         }
-        return found[0].gameObject;
+        if (found.Count > 1 && pick < 0)
+        {
+            throw new Exception(path + " names " + found.Count + " objects, give more of the path or #N");
+        }
+        return found[pick < 0 ? 0 : pick].gameObject;
     }
 
     private static void Tap(GameObject target)
@@ -215,6 +237,10 @@ public static class Program
             if (image != null && image.sprite != null)
             {
                 text.Append(" sprite=" + image.sprite.name);
+            }
+            if (image != null && image.color != Color.white)
+            {
+                text.Append(" color=" + image.color);
             }
             if (Own<Button>(tran) != null)
             {

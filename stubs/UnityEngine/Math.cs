@@ -495,7 +495,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random _random = new System.Random();
+        // One fixed seed, so the same typed lines replay the same game (the frame loop is already deterministic).
+        private static readonly System.Random _random = new System.Random(20261210);
 
         // Maximum excluded, as Unity's integer Range.
         public static int Range(int min, int max)

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Resources and TextAsset (the engine cannot be had here). Text assets are
 // read from Resources/PATH.json or .txt; every other asset is a blank placeholder. A prefab is a placeholder
 // GameObject (an asset, out of the scene until instantiated) that answers structural questions with blank
-// parts (Placeholders below), set up from the table Resources/Prefabs.txt (class=, tag=, layer=, trigger=).
+// parts (Placeholders below), set up from Resources/Prefabs.txt (class=, tag=, layer=, trigger=, kinematic=).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -148,6 +148,10 @@ namespace UnityEngine
             if (entry.TryGetValue("trigger", out string trigger))
             {
                 collider.isTrigger = trigger == "true";
+            }
+            if (entry.TryGetValue("kinematic", out string kinematic))
+            {
+                prefab.AddComponent<Rigidbody2D>().isKinematic = kinematic == "true";
             }
             if (entry.TryGetValue("class", out string className))
             {
@@ -367,7 +371,13 @@ namespace UnityEngine
             }
             if (typeof(Transform).IsAssignableFrom(type))
             {
-                return type == typeof(RectTransform) ? child.gameObject.MakeRectTransform() : child;
+                Transform tran = type == typeof(RectTransform) ? child.gameObject.MakeRectTransform() : child;
+                // a serialized transform holds its points as children: eight blanks, as a serialized array holds eight
+                for (int i = 0; i < 8; i++)
+                {
+                    tran.Find("Child" + i);
+                }
+                return tran;
             }
             Component existing = child.gameObject.FindOwn(type);
             return existing ?? child.gameObject.AddComponent(Concrete(type));

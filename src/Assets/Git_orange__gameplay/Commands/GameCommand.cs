@@ -50,6 +50,10 @@ namespace jalvoLia
                                 }
 
                             }
+                            if (GameGlobalData.FailCount == 0 && UnityEngine.PlayerPrefs.GetInt(GameGlobalData.KEY_GRADE_STATE, 0) != 1)
+                            {
+                                Singleton<UIViewManager>.Instance.ShowView(UINameConst.GRADE_VIEW);
+                            }
                         }
                         else
                         {

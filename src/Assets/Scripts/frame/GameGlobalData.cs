@@ -377,11 +377,13 @@ namespace jalvoLia
         {
             CurCoin = Mathf.Max(0f, value);
             PlayerPrefs.SetFloat(KEY_CUR_COIN, CurCoin);
+            ApplicationFacade.Instance.SendNotification("SET_COIN");
         }
 
         public static void AddCurGetCoin(int value)
         {
             CurGetCoin += value;
+            ApplicationFacade.Instance.SendNotification("SET_TEMPCOIN");
         }
 
         public static void AddFailCount(int value)

@@ -193,6 +193,14 @@ namespace jalvoLia
                 case WeaponType.Laser:
                     vo.cost = typeIndex == 0 ? GameUtils.UnitToFloat(json[origin].FireWideCost_3) : GameUtils.UnitToFloat(json[origin].FirePowerCost_3);
                     break;
+
+                case WeaponType.Rocket:
+                    vo.cost = typeIndex == 0 ? GameUtils.UnitToFloat(json[origin].FireScaleCost_4) : GameUtils.UnitToFloat(json[origin].FirePowerCost_4);
+                    break;
+
+                case WeaponType.Thunder:
+                    vo.cost = typeIndex == 0 ? GameUtils.UnitToFloat(json[origin].FireScaleCost_5) : GameUtils.UnitToFloat(json[origin].FirePowerCost_5);
+                    break;
             }
             vo.weaponIndex = typeIndex;
             return vo;

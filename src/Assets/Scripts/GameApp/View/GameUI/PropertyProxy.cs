@@ -191,7 +191,7 @@ namespace jalvoLia
 
                 for (int j = 0; j < 2; j++)
                 {
-                    int index = j + i;
+                    int index = i * 2 + j;
                     if (levels[index] < jsons[i].LevelMax[j])
                     {
                         list.Add(i);

@@ -232,7 +232,6 @@ namespace jalvoLia
                         "getgold",
                         Singleton<PlayerManager>.Instance.GetOutputFire().ToString(),
                         null);
-                     GameGlobalData.AddCurCoin(GameGlobalData.CurGetCoin);
                      Singleton<UIViewManager>.Instance.HideView("RESULT_VIEW");
                      SendNotification("BATTLE_EXIT_GAME");
                      GameGlobalData.UpdateADSTimestamp();

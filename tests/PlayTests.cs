@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The play, pass, fail and triple-coins jobs, each run as a new user would: typed lines, the screen, the log and
+    /// the kept PlayerPrefs. A held finger at the bottom fires; sweeping the ship along the top steers it into the
+    /// venoms as they come in.
+    /// </summary>
+    public class PlayTests
+    {
+        // A working directory whose PlayerPrefs.txt holds these lines ("kind key value"), tutorial done, no rating.
+        private static string WorkDirWith(params string[] prefs)
+        {
+            var text = new StringBuilder("int\tTutorialState\t3\nint\tGradeState\t1\n");
+            foreach (string pref in prefs)
+            {
+                text.Append(pref.Replace(' ', '\t')).Append('\n');
+            }
+            string dir = GameProcess.NewWorkDir();
+            File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), text.ToString());
+            return dir;
+        }
+
+        private static string Prefs(string dir)
+        {
+            return File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt"));
+        }
+
+        // Every `show` block of an output, in order.
+        private static List<string> Screens(string output)
+        {
+            var screens = new List<string>();
+            foreach (Match m in Regex.Matches(output, "--- screen ---(.*?)--- end ---", RegexOptions.Singleline))
+            {
+                screens.Add(m.Groups[1].Value);
+            }
+            return screens;
+        }
+
+        private static int Number(string screen, string pattern)
+        {
+            Match m = Regex.Match(screen, pattern);
+            Assert.True(m.Success, pattern + " not on the screen:\n" + screen);
+            return int.Parse(m.Groups[1].Value);
+        }
+
+        // The finger moves the ship to the top, then sweeps it left and right there for that many seconds.
+        private static string Sweep(int seconds)
+        {
+            var lines = new StringBuilder("press 360 300; move 360 1200");
+            for (int i = 0; i < seconds * 60; i++)
+            {
+                int step = i % 24;
+                lines.Append("; move ").Append(120 + 40 * (step < 12 ? step : 23 - step)).Append(" 1200");
+            }
+            return lines.ToString();
+        }
+
+        // Level 1 with a fast gun (a strong one brings few coins), the finger held until the pass screen is up.
+        private const string PassLevelOne = "wait 1; tap BtnStart; press 360 300; wait 30; show";
+
+        [Fact]
+        public void PlayingABossLevelShootsVenomsApartForCoinsAndShowsTheBossTips()
+        {
+            string dir = WorkDirWith("int CurLevel 4", "int FirePowerLevel 12", "int FireSpeedLevel 12");
+            string output = GameProcess.Run("wait 1; tap BtnStart; press 360 300; wait 12; show", dir);
+            string screen = GameProcess.LastScreen(output);
+
+            Assert.Contains("Umeng: StartLevel 5", output);
+            Assert.InRange(Number(screen, "TxtProgress \"RESIDUE: (\\d+)%\""), 0, 95);
+            Assert.InRange(Number(screen, "BattleView\\(Clone\\)/TranProgress/TxtCurCoin \"(\\d+)\""), 1, 10000);
+            Assert.Contains("audio: hit", screen);
+            Assert.Contains("audio: bd2", screen);
+            Assert.Contains("audio: bd1", screen);
+            Assert.Contains("audio: boss", screen);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void PassingStoresTheNextLevelAndCollectingKeepsTheCoinsWon()
+        {
+            string dir = WorkDirWith("int FireSpeedLevel 39");
+            string output = GameProcess.Run(PassLevelOne + "; tap BtnGetReward; wait 3; show", dir);
+            List<string> screens = Screens(output);
+            int won = Number(screens[0], "BtnGetReward/TxtContent \"(\\d+)\"");
+
+            Assert.Contains("Umeng: FinishLevel 1", output);
+            Assert.InRange(won, 1, 10000);
+            Assert.Contains("MainView(Clone)/TranCoin/TxtCoin \"" + won + "\"", screens[1]);
+            Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"2\"", screens[1]);
+            Assert.Contains("int\tCurLevel\t1\n", Prefs(dir));
+            Assert.Contains("float\tCurCoin\t" + won + "\n", Prefs(dir));
+        }
+
+        [Fact]
+        public void FailingOffersAContinueThatGoesOnAndACountdownThatEndsTheLevel()
+        {
+            string dir = WorkDirWith();
+            string output = GameProcess.Run("wait 1; tap BtnStart; " + Sweep(4) + "; wait 1; show; "
+                + "tap BtnContinue; wait 1; show; " + Sweep(8) + "; wait 12; tap BtnGetReward; wait 3; show", dir);
+            List<string> screens = Screens(output);
+
+            // A venom reached the ship: the continue offer counts down.
+            Assert.Contains("Umeng: FailLevel 1", output);
+            Assert.InRange(Number(screens[0], "TranContinue/BtnContinue/TxtTime \"(\\d+)\""), 6, 9);
+            // Continue: the rewarded video plays and the same level goes on.
+            Assert.Contains("onVideoCompleteRewarded---------REWARD_VIDEO_PLACEMENT_ID", output);
+            Assert.Contains("Umeng: Event BattleRetry {lvId=0", output);
+            Assert.DoesNotContain("ResultView", screens[1]);
+            Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[1]);
+            // The second time the countdown runs out: the result, then the main screen, the fails counted.
+            Assert.Contains("MainView(Clone)/BtnStart", screens[2]);
+            Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[2]);
+            Assert.Contains("int\tFailCount\t2\n", Prefs(dir));
+            Assert.DoesNotContain("int\tCurLevel\t1", Prefs(dir));
+        }
+
+        [Fact]
+        public void TheVideoOnThePassScreenAddsThreeTimesTheCoinsWon()
+        {
+            string dir = WorkDirWith("float CurCoin 100", "int FireSpeedLevel 39");
+            string output = GameProcess.Run(PassLevelOne + "; tap BtnGetAdReward; wait 3; show", dir);
+            List<string> screens = Screens(output);
+            int won = Number(screens[0], "BtnGetReward/TxtContent \"(\\d+)\"");
+
+            Assert.Contains("BtnGetAdReward/TxtContent \"" + 3 * won + "\"", screens[0]);
+            Assert.Contains("onVideoCompleteRewarded---------REWARD_VIDEO_PLACEMENT_ID", output);
+            Assert.Contains("MainView(Clone)/TranCoin/TxtCoin \"" + (100 + 3 * won) + "\"", screens[1]);
+            Assert.Contains("float\tCurCoin\t" + (100 + 3 * won) + "\n", Prefs(dir));
+        }
+    }
+}
