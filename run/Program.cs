@@ -1,6 +1,7 @@
 // The start: plays the Unity player's part, and no more. It builds the scene objects the game finds by name
-// (MainCamera, MainCanvas, the object holding UrlController and GameManager), runs the engine stand-in's player
-// loop frame by frame, and reads the player's input and `show` as typed lines on standard input:
+// (MainCamera, MainCanvas, the object holding UrlController, GameManager and ItemTest) and the battlefield's walls,
+// runs the engine stand-in's player loop frame by frame, and reads the player's input and `show` as typed lines on
+// standard input:
 //   tap PATH | press X Y | move X Y | release | type PATH TEXT | pick PATH N | wait SECONDS | show | quit
 using System;
 using System.Collections.Generic;

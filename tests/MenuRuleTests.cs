@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("GameGlobalData")]
     public class MenuRuleTests
     {
         [Fact]
