@@ -38,11 +38,11 @@ namespace Tests
         }
 
         [Fact]
-        public void RateDialogShowsAfterAPassColoursTheStarsOpensTheStoreAndStaysAway()
+        public void RateDialogShowsAfterAPassOnceTheTutorialIsDoneColoursTheStarsOpensTheStoreAndStaysAway()
         {
             string workDir;
             string output = PlayPassed(PASS_LEVEL_1 + "; tap BtnStar2; show; tap BtnStar4; show; tap BtnConfirm; wait 1; show",
-                out workDir);
+                out workDir, "int\tTutorialState\t3\n");
 
             string[] screens = output.Split("--- screen ---");
             Assert.Contains("GradeView(Clone)/BtnConfirm [button]", screens[1]);
@@ -100,11 +100,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs the lines for a new player until the level was passed (four tries at most).
+        /// Runs the lines for a new player (or one whose PlayerPrefs.txt holds prefs) and checks the level was passed.
         /// </summary>
-        private static string PlayPassed(string lines, out string workDir)
+        private static string PlayPassed(string lines, out string workDir, string prefs = "")
         {
             workDir = GameProcess.NewWorkDir();
+            File.WriteAllText(Path.Combine(workDir, "PlayerPrefs.txt"), prefs);
             string output = GameProcess.Run(lines, workDir);
             Assert.Contains("Umeng: Event BattleSuc", output);
             return output;

@@ -98,11 +98,11 @@ namespace Tests
         }
 
         [Fact]
-        public void FailingOffersAContinueThatGoesOnAndACountdownThatEndsTheLevel()
+        public void FailingOffersOneContinueThatGoesOnAndTheNextFailEndsTheLevel()
         {
             string dir = WorkDirWith();
             string output = GameProcess.Run("wait 1; tap BtnStart; " + Sweep(4) + "; wait 1; show; "
-                + "tap BtnContinue; wait 1; show; " + Sweep(8) + "; wait 12; tap BtnGetReward; wait 3; show", dir);
+                + "tap BtnContinue; wait 1; show; " + Sweep(8) + "; wait 2; show; tap BtnGetReward; wait 3; show", dir);
             List<string> screens = Screens(output);
 
             // A venom reached the ship: the continue offer counts down.
@@ -113,9 +113,11 @@ namespace Tests
             Assert.Contains("Umeng: Event BattleRetry {lvId=0", output);
             Assert.DoesNotContain("ResultView", screens[1]);
             Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[1]);
-            // The second time the countdown runs out: the result, then the main screen, the fails counted.
-            Assert.Contains("MainView(Clone)/BtnStart", screens[2]);
-            Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[2]);
+            // The second fail in the level offers no continue: the result, then the main screen, the fails counted.
+            Assert.DoesNotContain("BtnContinue", screens[2]);
+            Assert.Contains("ResultView(Clone)/TranPass/BtnGetReward", screens[2]);
+            Assert.Contains("MainView(Clone)/BtnStart", screens[3]);
+            Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[3]);
             Assert.Contains("int\tFailCount\t2\n", Prefs(dir));
             Assert.DoesNotContain("int\tCurLevel\t1", Prefs(dir));
         }

@@ -50,7 +50,7 @@ namespace jalvoLia
                                 }
 
                             }
-                            if (GameGlobalData.FailCount == 0 && UnityEngine.PlayerPrefs.GetInt(GameGlobalData.KEY_GRADE_STATE, 0) != 1)
+                            if (!GameGlobalData.IsTutorialNew() && GameGlobalData.FailCount == 0 && UnityEngine.PlayerPrefs.GetInt(GameGlobalData.KEY_GRADE_STATE, 0) != 1)
                             {
                                 Singleton<UIViewManager>.Instance.ShowView(UINameConst.GRADE_VIEW);
                             }
@@ -260,7 +260,7 @@ namespace jalvoLia
             UrlController.Instance.StageStart(GameGlobalData.CurCoin.ToString(),
                 GameGlobalData.FailCount.ToString(),
                 GameGlobalData.FireSpeedLevel.ToString(),
-                GameGlobalData.FireSpeedLevel.ToString(),
+                GameGlobalData.FirePowerLevel.ToString(),
                 GameGlobalData.CurLevel.ToString(),
                 Singleton<PlayerManager>.Instance.GetOutputFire().ToString(),
                 GameGlobalData.PlayerType.ToString());
@@ -294,7 +294,7 @@ namespace jalvoLia
             UrlController.Instance.StageEnd(GameGlobalData.CurCoin.ToString(),
                 GameGlobalData.FailCount.ToString(),
                 GameGlobalData.FireSpeedLevel.ToString(),
-                GameGlobalData.FireSpeedLevel.ToString(),
+                GameGlobalData.FirePowerLevel.ToString(),
                 GameGlobalData.CurLevel.ToString(),
                 "1",
                 GameGlobalData.MoveDistance.ToString(),
@@ -342,7 +342,7 @@ namespace jalvoLia
             UrlController.Instance.StageEnd(GameGlobalData.CurCoin.ToString(),
                 GameGlobalData.FailCount.ToString(),
                 GameGlobalData.FireSpeedLevel.ToString(),
-                GameGlobalData.FireSpeedLevel.ToString(),
+                GameGlobalData.FirePowerLevel.ToString(),
                 GameGlobalData.CurLevel.ToString(),
                 "0",
                 GameGlobalData.MoveDistance.ToString(),

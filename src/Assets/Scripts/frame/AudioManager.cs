@@ -35,6 +35,7 @@ namespace jalvoLia
                 source.clip = clip;
                 _speciSourceDic[clipNames[i]] = source;
             }
+            SetAllVolume(GameGlobalData.BGM_VOLUME, GameGlobalData.SOUND_VOLUME);
         }
 
         public void PlayBgm(string name)

@@ -199,7 +199,12 @@ namespace jalvoLia
         public static bool IsIce = false;
         public static bool IsProtect = false;
         public static bool IsLayerShake = false;
-        public static bool HasRetry = false;
+        // 本局已经看广告复活过（与统计里的 UseRetry 是同一个值）
+        public static bool HasRetry
+        {
+            get { return GameAnalysisData.UseRetry; }
+            set { GameAnalysisData.UseRetry = value; }
+        }
         public static bool HasDropWeapon = false;
 
         // 本局获得的金币
@@ -482,9 +487,9 @@ namespace jalvoLia
         }
 
         /// <summary>
-        /// 换武器，flag 为 true 时存档（试用的满级武器不存）
+        /// 换武器并存档；flag 为 false 时不存（试用的未解锁武器）
         /// </summary>
-        public static void SetWeaponID(int id, bool flag = false)
+        public static void SetWeaponID(int id, bool flag = true)
         {
             WeaponID = id;
             if (flag)
