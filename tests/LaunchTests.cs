@@ -12,7 +12,10 @@ namespace Tests
 
             Assert.Contains("MainView(Clone)/TranCoin/TxtCoin \"0\"", screen);
             Assert.Contains("MainView(Clone)/TranOffline/ImgOffline/BtnGet [button]", screen);
-            Assert.Contains("PropertyView(Clone)/TranMain/TxtProperty1 \"Fire Power(Lv1)\"", screen);
+            // The upgrade tabs, with no panel open until one is tapped, and no boss tips.
+            Assert.Contains("PropertyView(Clone)/TranProperty/BtnProperty0 sprite=zhuanniu1 [button]", screen);
+            Assert.DoesNotContain("PropertyView(Clone)/TranMain", screen);
+            Assert.DoesNotContain("BossTips/", screen);
             Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screen);
             Assert.Contains("audio: bgm_1 (loop)", screen);
             Assert.Contains("Umeng: Event GameBaseLoad", output);

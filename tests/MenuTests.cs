@@ -14,7 +14,7 @@ namespace Tests
     public class MenuTests
     {
         // Level 1, the finger held in the middle: the venoms follow the engine's seeded random numbers.
-        private const string PASS_LEVEL_1 = "wait 1; tap BtnStart; press 360 300; wait 40; release; tap BtnGetReward; wait 2; show";
+        private const string PASS_LEVEL_1 = "wait 2; tap BtnStart; press 360 300; wait 40; release; tap BtnGetReward; wait 2; show";
 
         [Fact]
         public void TutorialPointsAtTheUpgradePanelThenThePowerUpgradeAndIsKeptFinished()
@@ -64,7 +64,8 @@ namespace Tests
             string output = GameProcess.Run("wait 1; tap TestView(Clone)/BtnEnter; tap TranMain/BtnVenomAngle; "
                 + "type TranVenomAngle/TranInputField/InputField_0 100; pick DropdownVenom 1; "
                 + "type TranVenomAngle/TranInputProperty/InputField_0 5.5; tap TranVenomAngle/BtnEnter; "
-                + "tap TranMain/BtnWeapon; type TranWeapon/TranInputField/InputField_1 4; tap TranWeapon/BtnEnter; show; "
+                + "tap TranMain/BtnWeapon; type TranWeapon/TranInputField/InputField_1 4; tap TranWeapon/BtnEnter; "
+                + "tap PropertyView(Clone)/TranProperty/BtnProperty0; show; "
                 + "tap TranMain/BtnLevel; type TranLevel/TranInputField/InputField_0 3; type TranGold/InputField_0 500; "
                 + "tap TranLevel/BtnEnter; wait 1; show; "
                 + "tap TranMain/BtnLevel; type TranGold/InputField_0 ; tap TranLevel/BtnEnter; wait 1; show", null, "--test");

@@ -62,13 +62,13 @@ namespace Tests
         }
 
         // Level 1 with a fast gun (a strong one brings few coins), the finger held until the pass screen is up.
-        private const string PassLevelOne = "wait 1; tap BtnStart; press 360 300; wait 30; show";
+        private const string PassLevelOne = "wait 2; tap BtnStart; press 360 300; wait 30; show";
 
         [Fact]
         public void PlayingABossLevelShootsVenomsApartForCoinsAndShowsTheBossTips()
         {
             string dir = WorkDirWith("int CurLevel 4", "int FirePowerLevel 12", "int FireSpeedLevel 12");
-            string output = GameProcess.Run("wait 1; tap BtnStart; press 360 300; wait 12; show", dir);
+            string output = GameProcess.Run("wait 2; tap BtnStart; press 360 300; wait 12; show", dir);
             string screen = GameProcess.LastScreen(output);
 
             Assert.Contains("Umeng: StartLevel 5", output);
@@ -101,7 +101,7 @@ namespace Tests
         public void FailingOffersOneContinueThatGoesOnAndTheNextFailEndsTheLevel()
         {
             string dir = WorkDirWith();
-            string output = GameProcess.Run("wait 1; tap BtnStart; " + Sweep(4) + "; wait 1; show; "
+            string output = GameProcess.Run("wait 2; tap BtnStart; " + Sweep(4) + "; wait 1; show; "
                 + "tap BtnContinue; wait 1; show; " + Sweep(8) + "; wait 2; show; tap BtnGetReward; wait 3; show", dir);
             List<string> screens = Screens(output);
 
@@ -120,6 +120,24 @@ namespace Tests
             Assert.Contains("TranLevel/ImgLevel1/TxtLevel \"1\"", screens[3]);
             Assert.Contains("int\tFailCount\t2\n", Prefs(dir));
             Assert.DoesNotContain("int\tCurLevel\t1", Prefs(dir));
+        }
+
+        [Fact]
+        public void EachSecondaryWeaponHurtsTheVenomsMoreAtAHigherLevel()
+        {
+            // Ball, FireBall, Laser, Rocket (its explosion lives one frame) and Thunder (fired by its animation's event).
+            for (int weapon = 0; weapon < 5; weapon++)
+            {
+                var residue = new int[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    string dir = WorkDirWith("int CurLevel 2", "int WeaponID " + weapon,
+                        "int WeaponLevel_" + 2 * weapon + " " + 10 * i, "int WeaponLevel_" + (2 * weapon + 1) + " " + 10 * i);
+                    string output = GameProcess.Run("wait 2; tap BtnStart; press 360 300; wait 12; show", dir);
+                    residue[i] = Number(GameProcess.LastScreen(output), "TxtProgress \"RESIDUE: (\\d+)%\"");
+                }
+                Assert.True(residue[1] < residue[0], "weapon " + weapon + ": RESIDUE " + residue[0] + "% at level 0, " + residue[1] + "% at level 10");
+            }
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace Tests
             // Level 6 (index 5) with a free max-level trial of weapon 2 waiting.
             string dir = WorkDirWith("int CurLevel 5", "float CurCoin 250", "int FirePowerLevel 1",
                 "int MaxWeaponState 1", "int TempWeaponID 2");
-            string output = GameProcess.Run("wait 1; tap TranProperty/BtnProperty1; tap TranWeapon/BtnProperty0; "
+            string output = GameProcess.Run("wait 2; tap TranProperty/BtnProperty1; tap TranWeapon/BtnProperty0; "
                 + "tap TranWeapon/BtnProperty1; show; tap UIWeaponItem(Clone)/btnClick#2; show; tap BtnStart; wait 1", dir);
             int trial = output.LastIndexOf("--- screen ---", StringComparison.Ordinal);
             string upgraded = GameProcess.LastScreen(output.Substring(0, trial));

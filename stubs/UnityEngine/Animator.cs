@@ -1,6 +1,10 @@
 // Stand-in for Unity's UnityEngine.Animator (the engine cannot be had here): there are no clips, so a state runs for
 // one frame: the state played (or the default one, from the animator's creation) reaches normalizedTime 1 on the
-// next frame the animator is enabled.
+// next frame the animator is enabled. A clip's animation event is named on its prefab's line in Resources/Prefabs.txt
+// (event=STATE:METHOD); the player loop sends it, as Unity's SendMessage, to the behaviours of that prefab's root
+// (where the prefab holds its Animator) when the played state reaches its end, after Update.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
@@ -20,6 +24,11 @@ namespace UnityEngine
         private int _playFrame = Time.frameCount;
         [System.NonSerialized]
         private bool _finished;
+        [System.NonSerialized]
+        private string _event;
+        [System.NonSerialized]
+        private GameObject _eventTarget;
+        private static readonly List<Animator> _playing = new List<Animator>();
 
         public int layerCount
         {
@@ -30,6 +39,31 @@ namespace UnityEngine
         {
             _playFrame = Time.frameCount;
             _finished = false;
+            _eventTarget = Placeholders.EventTarget(gameObject, stateName, out _event);
+            _playing.Remove(this);
+            if (_eventTarget != null)
+            {
+                _playing.Add(this);
+            }
+        }
+
+        internal static void SendEndedEvents()
+        {
+            foreach (Animator animator in _playing.ToArray())
+            {
+                if (animator._destroyed || animator._eventTarget._destroyed)
+                {
+                    _playing.Remove(animator);
+                }
+                else if (animator.enabled && animator.gameObject.activeInHierarchy && Time.frameCount > animator._playFrame)
+                {
+                    _playing.Remove(animator);
+                    foreach (MonoBehaviour behaviour in animator._eventTarget.GetComponents<MonoBehaviour>())
+                    {
+                        PlayerLoop.Send(behaviour, animator._event);
+                    }
+                }
+            }
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

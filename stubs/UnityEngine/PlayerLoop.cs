@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop (the engine cannot be had here): the start calls PlayerLoop.Step once a
 // frame. It keeps the scene's objects and behaviours, sends the Unity messages found by reflection
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, ...), resumes coroutines, steps the
-// 2D physics and destroys at the end of the frame. An exception in a callback is logged and the loop goes on.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, ...), steps the 2D physics before Update,
+// resumes coroutines and destroys at the end of the frame. An exception in a callback is logged and the loop goes on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,6 +25,8 @@ namespace UnityEngine
             Time.frameCount++;
 
             RunStarts();
+            // as in Unity, the physics step and its trigger and collision messages come before Update
+            Physics2D.Simulate(Time.deltaTime);
             foreach (MonoBehaviour behaviour in _behaviours.ToArray())
             {
                 if (behaviour._started && IsRunning(behaviour))
@@ -43,7 +45,7 @@ namespace UnityEngine
                     coroutine.Step();
                 }
             }
-            Physics2D.Simulate(Time.deltaTime);
+            Animator.SendEndedEvents();
             foreach (MonoBehaviour behaviour in _behaviours.ToArray())
             {
                 if (behaviour._started && IsRunning(behaviour))

@@ -1,7 +1,9 @@
 // Stand-in for Unity's UnityEngine.Resources and TextAsset (the engine cannot be had here). Text assets are
 // read from Resources/PATH.json or .txt; every other asset is a blank placeholder. A prefab is a placeholder
 // GameObject (an asset, out of the scene until instantiated) that answers structural questions with blank
-// parts (Placeholders below), set up from Resources/Prefabs.txt (class=, tag=, layer=, trigger=, kinematic=).
+// parts (Placeholders below), set up from Resources/Prefabs.txt (class=, tag=, layer=, trigger=, kinematic=,
+// own= for serialized fields that are the root's own parts, event= for the Animator, inactive= for the
+// children the prefab holds hidden).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -210,6 +212,23 @@ namespace UnityEngine
             return _table.TryGetValue(path, out Dictionary<string, string> entry) ? entry : new Dictionary<string, string>();
         }
 
+        // The animation event a prefab's line names for a state (event=STATE:METHOD) and the prefab's root it goes to.
+        internal static GameObject EventTarget(GameObject go, string state, out string method)
+        {
+            method = null;
+            Transform t = go.transform;
+            while (t != null && t.gameObject._prefabPath == null)
+            {
+                t = t._parent;
+            }
+            if (t != null && Entry(t.gameObject._prefabPath).TryGetValue("event", out string value) && value.StartsWith(state + ":"))
+            {
+                method = value.Substring(state.Length + 1);
+                return t.gameObject;
+            }
+            return null;
+        }
+
         private static Type FindProjectType(string name)
         {
             foreach (Type t in typeof(Placeholders).Assembly.GetTypes())
@@ -289,12 +308,27 @@ namespace UnityEngine
             }
             GameObject blank = new GameObject(name, true, PlaceholderKind.Blank);
             blank.layer = owner.layer;
+            blank._activeSelf = !HeldHidden(parent, name);
             blank.transform.AttachTo(parent);
             if (owner._inScene)
             {
                 PlayerLoop.EnterScene(blank);
             }
             return blank.transform;
+        }
+
+        // A child the prefab's line names as held hidden (inactive=PATH,PATH, paths from the prefab's root).
+        private static bool HeldHidden(Transform parent, string name)
+        {
+            string path = name;
+            Transform t = parent;
+            while (t != null && t.gameObject._prefabPath == null)
+            {
+                path = t.gameObject.name + "/" + path;
+                t = t._parent;
+            }
+            return t != null && Entry(t.gameObject._prefabPath).TryGetValue("inactive", out string hidden)
+                && Array.IndexOf(hidden.Split(','), path) >= 0;
         }
 
         // GetComponentsInChildren on a placeholder gives at least eight blanks of an engine or UI type.
@@ -326,6 +360,12 @@ namespace UnityEngine
             {
                 return;
             }
+            string[] own = new string[0];
+            GameObject go = component.gameObject;
+            if (go._prefabPath != null && Entry(go._prefabPath).TryGetValue("own", out string ownFields))
+            {
+                own = ownFields.Split(',');
+            }
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -335,7 +375,11 @@ namespace UnityEngine
                         continue;
                     }
                     Type fieldType = f.FieldType;
-                    if (fieldType == typeof(string))
+                    if (Array.IndexOf(own, f.Name) >= 0)
+                    {
+                        f.SetValue(component, OwnPart(go, fieldType));
+                    }
+                    else if (fieldType == typeof(string))
                     {
                         f.SetValue(component, "");
                     }
@@ -355,6 +399,23 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // A serialized field the prefab's line names as a part of the root itself (own=FIELD,FIELD); a collider
+        // takes the place of the placeholder circle, a trigger if the circle was one.
+        private static Component OwnPart(GameObject root, Type type)
+        {
+            Component part = root.FindOwn(type);
+            if (part == null)
+            {
+                part = root.AddComponent(Concrete(type));
+                if (part is Collider2D collider && root.FindOwn(typeof(CircleCollider2D)) is CircleCollider2D circle)
+                {
+                    collider.isTrigger = circle.isTrigger;
+                    PlayerLoop.DestroyNow(circle);
+                }
+            }
+            return part;
         }
 
         private static bool IsPart(Type type)
