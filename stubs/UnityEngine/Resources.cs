@@ -212,19 +212,28 @@ namespace UnityEngine
             return _table.TryGetValue(path, out Dictionary<string, string> entry) ? entry : new Dictionary<string, string>();
         }
 
+        // The nearest object, itself or a parent, made from a prefab (its line in the table applies there), and the
+        // path from that root down to the object; null out of any prefab.
+        private static GameObject PrefabRoot(Transform t, out string path)
+        {
+            path = "";
+            while (t != null && t.gameObject._prefabPath == null)
+            {
+                path = path.Length == 0 ? t.gameObject.name : t.gameObject.name + "/" + path;
+                t = t._parent;
+            }
+            return t == null ? null : t.gameObject;
+        }
+
         // The animation event a prefab's line names for a state (event=STATE:METHOD) and the prefab's root it goes to.
         internal static GameObject EventTarget(GameObject go, string state, out string method)
         {
             method = null;
-            Transform t = go.transform;
-            while (t != null && t.gameObject._prefabPath == null)
-            {
-                t = t._parent;
-            }
-            if (t != null && Entry(t.gameObject._prefabPath).TryGetValue("event", out string value) && value.StartsWith(state + ":"))
+            GameObject root = PrefabRoot(go.transform, out string path);
+            if (root != null && Entry(root._prefabPath).TryGetValue("event", out string value) && value.StartsWith(state + ":"))
             {
                 method = value.Substring(state.Length + 1);
-                return t.gameObject;
+                return root;
             }
             return null;
         }
@@ -320,15 +329,9 @@ namespace UnityEngine
         // A child the prefab's line names as held hidden (inactive=PATH,PATH, paths from the prefab's root).
         private static bool HeldHidden(Transform parent, string name)
         {
-            string path = name;
-            Transform t = parent;
-            while (t != null && t.gameObject._prefabPath == null)
-            {
-                path = t.gameObject.name + "/" + path;
-                t = t._parent;
-            }
-            return t != null && Entry(t.gameObject._prefabPath).TryGetValue("inactive", out string hidden)
-                && Array.IndexOf(hidden.Split(','), path) >= 0;
+            GameObject root = PrefabRoot(parent, out string path);
+            return root != null && Entry(root._prefabPath).TryGetValue("inactive", out string hidden)
+                && Array.IndexOf(hidden.Split(','), path.Length == 0 ? name : path + "/" + name) >= 0;
         }
 
         // GetComponentsInChildren on a placeholder gives at least eight blanks of an engine or UI type.
