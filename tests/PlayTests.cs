@@ -135,9 +135,26 @@ namespace Tests
                         "int WeaponLevel_" + 2 * weapon + " " + 10 * i, "int WeaponLevel_" + (2 * weapon + 1) + " " + 10 * i);
                     string output = GameProcess.Run("wait 2; tap BtnStart; press 360 300; wait 12; show", dir);
                     residue[i] = Number(GameProcess.LastScreen(output), "TxtProgress \"RESIDUE: (\\d+)%\"");
+                    Assert.DoesNotContain("Exception", output);
                 }
                 Assert.True(residue[1] < residue[0], "weapon " + weapon + ": RESIDUE " + residue[0] + "% at level 0, " + residue[1] + "% at level 10");
             }
+        }
+
+        [Fact]
+        public void APickedUpItemShowsItsIconUntilItsTimeRunsOut()
+        {
+            // with the trial Ball on level 9 the ship picks up a timed item after about ten seconds
+            string dir = WorkDirWith("int CurCoin 3000", "int CurLevel 8", "int FireSpeedLevel 5", "int FirePowerLevel 5",
+                "int OpenWeaponCount 2", "int WeaponID 1", "int PreWeaponID 1", "int TempWeaponID 0", "int MaxWeaponState 1");
+            string output = GameProcess.Run("wait 2; tap PropertyView(Clone)/TranProperty/BtnProperty1; wait 1; "
+                + "tap UIWeaponItem(Clone)/btnClick#0; wait 1; tap PropertyView(Clone)/TranProperty/BtnProperty1; "
+                + "tap BtnStart; press 360 300; wait 12; show; wait 7; show", dir);
+            List<string> screens = Screens(output);
+
+            Assert.Contains("TranItemIcon/ItemIcon(Clone)/CountDown", screens[0]);
+            Assert.DoesNotContain("TranItemIcon/ItemIcon(Clone)", screens[1]);
+            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]

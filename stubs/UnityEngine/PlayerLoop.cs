@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop (the engine cannot be had here): the start calls PlayerLoop.Step once a
 // frame. It keeps the scene's objects and behaviours, sends the Unity messages found by reflection
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, ...), steps the 2D physics before Update,
-// resumes coroutines and destroys at the end of the frame. An exception in a callback is logged and the loop goes on.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, ...), steps the 2D physics before Update
+// (and runs the Start calls pending after it), resumes coroutines and destroys at the end of the frame. An
+// exception in a callback is logged and the loop goes on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,8 +26,10 @@ namespace UnityEngine
             Time.frameCount++;
 
             RunStarts();
-            // as in Unity, the physics step and its trigger and collision messages come before Update
+            // as in Unity, the physics step and its trigger and collision messages come before Update, and the
+            // Start calls still pending after it run before Update too
             Physics2D.Simulate(Time.deltaTime);
+            RunStarts();
             foreach (MonoBehaviour behaviour in _behaviours.ToArray())
             {
                 if (behaviour._started && IsRunning(behaviour))
