@@ -229,7 +229,7 @@ namespace UnityEngine
         internal static GameObject EventTarget(GameObject go, string state, out string method)
         {
             method = null;
-            GameObject root = PrefabRoot(go.transform, out string path);
+            GameObject root = PrefabRoot(go.transform, out _);
             if (root != null && Entry(root._prefabPath).TryGetValue("event", out string value) && value.StartsWith(state + ":"))
             {
                 method = value.Substring(state.Length + 1);
