@@ -47,6 +47,11 @@ namespace UnityEngine
             }
         }
 
+        // Applies a played state at once; Play here already does, as there are no clips to evaluate
+        public void Update(float deltaTime)
+        {
+        }
+
         internal static void SendEndedEvents()
         {
             foreach (Animator animator in _playing.ToArray())

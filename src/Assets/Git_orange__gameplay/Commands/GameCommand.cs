@@ -277,8 +277,6 @@ namespace jalvoLia
             value2.Add("lvId@" + GameGlobalData.CurLevel);
             Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", value2.ToArray());
 
-            GameGlobalData.SetFailCount(0);
-
             int weaponId = GameGlobalData.WeaponID;
             int weaponLevel = 0;
             int weaponGrade = 0;
@@ -311,6 +309,7 @@ namespace jalvoLia
 
             GameAnalysisData.SendEndBattle(1, 1);
 			
+            GameGlobalData.SetFailCount(0);
             GameGlobalData.MoveDistance = 0.0f;
         }
 

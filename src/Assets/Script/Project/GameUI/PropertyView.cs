@@ -135,11 +135,6 @@ namespace jalvoLia
             {
                 _sequenceIn = DOTween.Sequence();
                 _sequenceIn.Insert(0, tranProperty.SetDOAnchorPosIn(0, -300, 1, 0));
-                _sequenceIn.onComplete = () =>
-                {
-                    if (callback != null)
-                        callback();
-                };
                 _sequenceIn.SetAutoKill(false);
                 _sequenceIn.Play();
             }
@@ -147,6 +142,11 @@ namespace jalvoLia
             {
                 _sequenceIn.Restart();
             }
+            _sequenceIn.onComplete = () =>
+            {
+                if (callback != null)
+                    callback();
+            };
         }
         public override void OnHide(Action callback = null)
         {
@@ -157,12 +157,6 @@ namespace jalvoLia
             {
                 _sequenceOut = DOTween.Sequence();
                 _sequenceOut.Insert(0, tranProperty.SetDOAnchorPosOut(0, -300, 1, 0));
-                _sequenceOut.onComplete = () =>
-                {
-                    base.OnHide(null);
-                    if (callback != null)
-                        callback();
-                };
                 _sequenceOut.SetAutoKill(false);
                 _sequenceOut.Play();
             }
@@ -170,6 +164,12 @@ namespace jalvoLia
             {
                 _sequenceOut.Restart();
             }
+            _sequenceOut.onComplete = () =>
+            {
+                base.OnHide(null);
+                if (callback != null)
+                    callback();
+            };
         }
 
 

@@ -73,6 +73,7 @@ namespace jalvoLia
             if (this.gameObject.activeInHierarchy)
             {
                 Animer.Play(name);
+                Animer.Update(0);
                 _IsPause = false;
             }
         }

@@ -15,6 +15,7 @@ namespace jalvoLia
 
         private ParticleSystemRenderer[] _renderers;
         private SpriteRenderer[] _sprRenderers;
+        private int _parentOrder;
 
 
         void Awake()
@@ -55,7 +56,8 @@ namespace jalvoLia
         public void SetParent(Transform parent)
         {
             this.transform.SetParent(parent);
-            int order = (int)parent.localPosition.z;
+            int order = (int)parent.localPosition.z - _parentOrder;
+            _parentOrder += order;
             if (_renderers != null)
             {
                 for (int i = 0; i < _renderers.Length; i++)

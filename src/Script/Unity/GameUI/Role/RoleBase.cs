@@ -77,7 +77,7 @@ namespace jalvoLia
             {
                 _tran.SetParent(parent);
             }
-            int order = orderInLayer < 0 ? (int)parent.localPosition.z : orderInLayer;
+            int order = orderInLayer < 0 ? (parent != null ? (int)parent.localPosition.z : 0) : orderInLayer;
             for (int i = 0; i < _renderers.Length; i++)
             {
                 SpriteRenderer renderer = _renderers[i];

@@ -75,7 +75,7 @@ namespace jalvoLia
         {
             UpGradeVO vo = CoinUpGrade(type);
             SetFreeUpGrade();
-            CoinUpGrade(vo, false);
+            CoinUpGrade(vo, true);
         }
 
         public void SetFreeUpGrade()

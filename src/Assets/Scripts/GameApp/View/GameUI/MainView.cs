@@ -74,13 +74,6 @@ namespace jalvoLia
             if (_sequenceIn == null)
             {
                 _sequenceIn = DOTween.Sequence();
-                _sequenceIn.onComplete = () =>
-                {
-                    if (callback != null)
-                    {
-                        callback();
-                    }
-                };
                 _sequenceIn.SetAutoKill(false);
                 _sequenceIn.Play();
             }
@@ -88,6 +81,13 @@ namespace jalvoLia
             {
                 _sequenceIn.Restart(true);
             }
+            _sequenceIn.onComplete = () =>
+            {
+                if (callback != null)
+                {
+                    callback();
+                }
+            };
         }
 
         public override  void OnHide(System.Action callback = null)
@@ -96,14 +96,6 @@ namespace jalvoLia
             if (_sequenceOut == null)
             {
                 _sequenceOut = DOTween.Sequence();
-                _sequenceOut.onComplete = () =>
-                {
-                    if (callback != null)
-                    {
-                        callback();
-                    }
-                    base.OnHide(null);
-                };
                 _sequenceOut.SetAutoKill(false);
                 _sequenceOut.Play();
             }
@@ -111,6 +103,14 @@ namespace jalvoLia
             {
                 _sequenceOut.Restart(true);
             }
+            _sequenceOut.onComplete = () =>
+            {
+                if (callback != null)
+                {
+                    callback();
+                }
+                base.OnHide(null);
+            };
         }
 
         public override void OnRemove()

@@ -48,7 +48,7 @@ namespace jalvoLia
             if ((int)state == 0)
             {
                 int result = UnityEngine.Random.Range(0, 100);
-                state = (MaxWeaponState)(result <= _maxLevelUseRate ? 1 : 0);
+                state = (MaxWeaponState)(result < _maxLevelUseRate ? 1 : 0);
             }
             //是否已经在使用临时免费的武器
             else
@@ -65,7 +65,7 @@ namespace jalvoLia
                 state = (MaxWeaponState)(((state == MaxWeaponState.HasBeenFree || state ==MaxWeaponState.AdUse) && isLoad) ? 3 : 0);
 
                 int result = UnityEngine.Random.Range(0, 100);
-                state = (MaxWeaponState)(result <= _maxLevelUseRate ? 1 : 0);
+                state = (MaxWeaponState)(result < _maxLevelUseRate ? 1 : (int)state);
             }
 
 
@@ -115,7 +115,7 @@ namespace jalvoLia
             var isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_VIDEO_AD_ID");
             if (isLoad && GameGlobalData.FreeUpGradeIndex == -1 && GameGlobalData.FreeUpGradeCount == 0)
             {
-                bool result = UnityEngine.Random.Range(0, 100) <= _freeUpGradeRate;
+                bool result = UnityEngine.Random.Range(0, 100) < _freeUpGradeRate;
                 if (result)
                 {
                     GameGlobalData.FreeUpGradeIndex = UnityEngine.Random.Range(0, 6);

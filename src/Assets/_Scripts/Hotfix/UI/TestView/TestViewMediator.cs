@@ -186,7 +186,7 @@ namespace jalvoLia
 
         private void OnClickEnterLevel()
         {
-            GameGlobalData.CurLevel = int.Parse(View.inputLevelParams[0].text) - 1;
+            GameGlobalData.CurLevel = Mathf.Clamp(int.Parse(View.inputLevelParams[0].text) - 1, 0, Singleton<GameJson>.Instance.TestWeaponJson.Length - 1);
             PlayerPrefs.SetInt("CurLevel", GameGlobalData.CurLevel);
 
             if (GameGlobalData.WeaponID < 0)

@@ -85,9 +85,9 @@ namespace jalvoLia
         }
         private void ResetDown()
         {
+            _curRollSpeed = Mathf.Lerp(_curRollSpeed, 0, Time.deltaTime);
             for (int i = 0; i < _length; i++)
             {
-                _curRollSpeed = Mathf.Lerp(_curRollSpeed, 0, Time.deltaTime);
                 items[i].tran.anchoredPosition += new Vector2(0, _curRollSpeed * Time.deltaTime);
             }
             if (_curRollSpeed <= 1)
@@ -99,13 +99,13 @@ namespace jalvoLia
         }
         private void ResetUp()
         {
+            _curRollSpeed = Mathf.Lerp(_curRollSpeed, 0, Time.deltaTime);
             for (int i = 0; i < _length; i++)
             {
                 Debug.Log(_curRollSpeed);
-                _curRollSpeed = Mathf.Lerp(_curRollSpeed, 0, Time.deltaTime);
                 items[i].tran.anchoredPosition += new Vector2(0, _curRollSpeed * Time.deltaTime);
             }
-            if (_curRollSpeed == 0)
+            if (_curRollSpeed <= 1)
             {
                 _pause = true;
             }

@@ -61,7 +61,7 @@ namespace jalvoLia
             var tran = GetLayerTran(key);
             tran.DOShakePosition(duration, strength, vibrato, randomness, snapping, fadeOut).OnComplete(() =>
              {
-                 tran.localPosition = Vector2.zero;
+                 tran.localPosition = new Vector3(0, 0, tran.localPosition.z);
                  if (callback != null)
                  {
                      callback();

@@ -33,7 +33,7 @@ namespace jalvoLia
         public override void OnRemove()
         {
             base.OnRemove();
-            
+            if (_timer != null) _timer.Cancel();
         }
 
         public override IList<string> ListNotificationInterests()

@@ -101,13 +101,6 @@ namespace jalvoLia
             if (_sequenceIn == null)
             {
                 _sequenceIn = DOTween.Sequence();
-                _sequenceIn.onComplete = () =>
-                {
-                    if (callback != null)
-                    {
-                        callback();
-                    }
-                };
                 _sequenceIn.SetAutoKill(false);
                 _sequenceIn.Play();
             }
@@ -115,6 +108,13 @@ namespace jalvoLia
             {
                 _sequenceIn.Restart();
             }
+            _sequenceIn.onComplete = () =>
+            {
+                if (callback != null)
+                {
+                    callback();
+                }
+            };
         }
 
         public override void OnHide(System.Action callback = null)
