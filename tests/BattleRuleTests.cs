@@ -14,16 +14,16 @@ namespace Tests
     [Collection("GameGlobalData")]
     public class BattleRuleTests
     {
-        // A level of 1000 hit points and 100 coins, all venom 1 (one hit point a hit), with a gun of this speed
-        // and power.
-        private static LevelDataHandle Handle(int speed, string power, int bossId)
+        // A level of 1000 hit points and 100 coins, all venom 1 (one hit point a hit) unless others are named, with
+        // a gun of this speed and power.
+        private static LevelDataHandle Handle(int speed, string power, int bossId, params int[] venomIds)
         {
             var combine = new BarrierCombineStruct
             {
                 TotalHp = "1000",
                 CoinNum = 100,
-                VenomIDs = new[] { 1 },
-                VenomWeights = new[] { 100 },
+                VenomIDs = venomIds.Length > 0 ? venomIds : new[] { 1 },
+                VenomWeights = venomIds.Length > 0 ? venomIds.Select(id => 1).ToArray() : new[] { 100 },
                 BossID = bossId,
             };
             var handle = new LevelDataHandle(new[] { new FireSpeedStruct { Count = speed } },
@@ -68,6 +68,22 @@ namespace Tests
             Assert.Equal(lastRound + 1, level5.Rounds[2]);
             Assert.Equal(level5.BallID.Length, level5.Rounds.Sum());
             Assert.Equal("98", Handle(10, "1", 5).RefreshBarrierCombineJson(99).HitCont.Last());
+
+            // The fifth venom of a kind (ids 5, 10, ... 30) takes five hit points a hit, not none.
+            LevelDataHandle fifths = Handle(10, "1", 0, 2, 10);
+            Assert.Equal(1000f, Floats(fifths.GetHps()).Sum());
+            Assert.All(Floats(fifths.GetHps()), hp => Assert.True(hp > 0));
+        }
+
+        [Fact]
+        public void TheVenomsWithItemsAreShuffledIntoEveryOrder()
+        {
+            var orders = new HashSet<string>();
+            for (int i = 0; i < 100; i++)
+            {
+                orders.Add(string.Join(",", LevelCoomon.GetDisorderBytes(new List<int> { 1, 2, 3 })));
+            }
+            Assert.Equal(6, orders.Count);
         }
 
         [Fact]

@@ -49,14 +49,15 @@ namespace Tests
             return int.Parse(m.Groups[1].Value);
         }
 
-        // The finger moves the ship to the top, then sweeps it left and right there for that many seconds.
-        private static string Sweep(int seconds)
+        // The finger moves the ship to the top (or the height given), then sweeps it left and right there for that
+        // many seconds.
+        private static string Sweep(int seconds, int y = 1200)
         {
-            var lines = new StringBuilder("press 360 300; move 360 1200");
+            var lines = new StringBuilder("press 360 300; move 360 " + y);
             for (int i = 0; i < seconds * 60; i++)
             {
                 int step = i % 24;
-                lines.Append("; move ").Append(120 + 40 * (step < 12 ? step : 23 - step)).Append(" 1200");
+                lines.Append("; move ").Append(120 + 40 * (step < 12 ? step : 23 - step)).Append(" " + y);
             }
             return lines.ToString();
         }
@@ -133,7 +134,7 @@ namespace Tests
                 {
                     string dir = WorkDirWith("int CurLevel 2", "int WeaponID " + weapon,
                         "int WeaponLevel_" + 2 * weapon + " " + 10 * i, "int WeaponLevel_" + (2 * weapon + 1) + " " + 10 * i);
-                    string output = GameProcess.Run("wait 2; tap BtnStart; press 360 300; wait 12; show", dir);
+                    string output = GameProcess.Run("wait 2; tap BtnStart; press 360 300; wait 16; show", dir);
                     residue[i] = Number(GameProcess.LastScreen(output), "TxtProgress \"RESIDUE: (\\d+)%\"");
                     Assert.DoesNotContain("Exception", output);
                 }
@@ -144,12 +145,12 @@ namespace Tests
         [Fact]
         public void APickedUpItemShowsItsIconUntilItsTimeRunsOut()
         {
-            // with the trial Ball on level 9 the ship picks up a timed item after about ten seconds
+            // with the trial Ball on level 9 the ship, swept along the bottom, picks up timed items after ten seconds
             string dir = WorkDirWith("int CurCoin 3000", "int CurLevel 8", "int FireSpeedLevel 5", "int FirePowerLevel 5",
                 "int OpenWeaponCount 2", "int WeaponID 1", "int PreWeaponID 1", "int TempWeaponID 0", "int MaxWeaponState 1");
             string output = GameProcess.Run("wait 2; tap PropertyView(Clone)/TranProperty/BtnProperty1; wait 1; "
                 + "tap UIWeaponItem(Clone)/btnClick#0; wait 1; tap PropertyView(Clone)/TranProperty/BtnProperty1; "
-                + "tap BtnStart; press 360 300; wait 12; show; wait 7; show", dir);
+                + "tap BtnStart; " + Sweep(12, 300) + "; show; wait 7; show", dir);
             List<string> screens = Screens(output);
 
             Assert.Contains("TranItemIcon/ItemIcon(Clone)/CountDown", screens[0]);

@@ -123,6 +123,8 @@ namespace jalvoLia
 			case CoinManager.Type.Ice:
 				if (GameGlobalData.IsIce)
 				{
+					GameGlobalData.IsIce = false;
+					BallManger.Instance.OnIce(false);
 					if (_snowEff != null)
 					{
 						_snowEff.Clean ();

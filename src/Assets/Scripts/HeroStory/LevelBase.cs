@@ -120,7 +120,7 @@ namespace jalvoLia
 			{
 				for (int j = 0; j < objList.Count; j++) {
 					if (objList [j].gameObject.activeSelf) {
-						objList [j].Continue ();
+						objList [j].Pause ();
 					}
 				}
 			}

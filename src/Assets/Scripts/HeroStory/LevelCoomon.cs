@@ -391,7 +391,7 @@ namespace jalvoLia
 			LevelStruct lf = Singleton<GameJson>.Instance.LevelJson [GameGlobalData.CurLevel];
 			int[] num = lf.ItemsDropNum;
 			int itemNum = num [0];
-			for (int i = 0; i < hasItemNum.Count; i++)
+			while (hasItemNum.Count > 0)
 			{
 				int eIndex = hasItemNum[0];
 				hasItemNum.RemoveAt (0);
@@ -401,7 +401,7 @@ namespace jalvoLia
 				}
 				for (int j = 0; j < battleData.Count; j++)
 				{
-					if (hasItemNum.Count > 0 && eIndex == j)
+					if (eIndex == j)
 					{
 						BallVO ee = battleData[j];
 						ee.HasItem = 1;
@@ -421,7 +421,7 @@ namespace jalvoLia
 
 			while (temp.Count < iLen)
 			{
-				int i = UnityEngine.Random.Range(0, arr.Count - 1);
+				int i = UnityEngine.Random.Range(0, arr.Count);
 				if(!temp.Contains(arr[i]))
 				{
 					temp.Add(arr[i]);

@@ -382,7 +382,7 @@ namespace jalvoLia {
 			/// <param name="id">Identifier.</param>
 			/// <param name="hitCount">Hit count.</param>
 			private float GetSingleHp(int id, float hitCount) {
-				var hitCountIndex = id % 5;
+				var hitCountIndex = (id - 1) % 5 + 1;
 				if (id >= 26 && id <= 30) {
 					var count = 0f;
 					for (var i = 0; i < hitCountIndex; ++i) {
@@ -397,8 +397,8 @@ namespace jalvoLia {
 			}
 
 			private float SingleHpToHitCount(int id, float hp) {
-				var hitCountIndex = id % 5;
-				return Mathf.Ceil(hp / hitCountIndex);
+				var hitCountIndex = (id - 1) % 5 + 1;
+				return Mathf.Ceil(hp / (id >= 26 && id <= 30 ? GetSingleHp(id, 1) : hitCountIndex));
 			}
 
 			private float GetHitCount(float min, float max) {

@@ -93,7 +93,7 @@ namespace jalvoLia
         {
             var dur = 2 * _ballVO.DivideCount;
             DOTween.Kill(RotateQiu);
-            RotateQiu.transform.DORotate(RotateQiu.transform.rotation.eulerAngles + new Vector3(0, 0, 360), dur, RotateMode.FastBeyond360).SetLoops(-1);
+            RotateQiu.transform.DORotate(RotateQiu.transform.rotation.eulerAngles + new Vector3(0, 0, 360), dur, RotateMode.FastBeyond360).SetLoops(-1).SetEase(Ease.Linear);
         }
 
         protected override void Update()

@@ -12,11 +12,11 @@ namespace jalvoLia
         {
             base.SetRotate();
 
-            DOTween.Kill(sprRenderers[0]);
+            DOTween.Kill(sprRenderers[0].transform);
             sprRenderers[0].transform.DORotate(sprRenderers[0].transform.rotation.eulerAngles + new Vector3(0, 0, 360), RotatePeriod1, RotateMode.FastBeyond360).SetLoops(-1);
 
-            DOTween.Kill(sprRenderers[1]);
-            sprRenderers[1].transform.DORotate(sprRenderers[1].transform.rotation.eulerAngles + new Vector3(0, 0, -360), RotatePeriod1, RotateMode.FastBeyond360).SetLoops(-1);
+            DOTween.Kill(sprRenderers[1].transform);
+            sprRenderers[1].transform.DORotate(sprRenderers[1].transform.rotation.eulerAngles + new Vector3(0, 0, -360), RotatePeriod2, RotateMode.FastBeyond360).SetLoops(-1);
 
             DOTween.Kill(RotateQiu);
             RotateQiu.transform.DORotate(RotateQiu.transform.rotation.eulerAngles + new Vector3(0, 0, 360), 2 * _ballVO.DivideCount, RotateMode.FastBeyond360).SetLoops(-1);

@@ -93,10 +93,10 @@ namespace jalvoLia
         protected void SetCrossRotate()
         {
             var dur = 2 * _ballVO.DivideCount * _speedFactor;
-            DOTween.Kill(Cross1);
+            DOTween.Kill(Cross1.transform);
             Cross1.transform.DORotate(new Vector3(0, 0, 360), dur, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
 
-            DOTween.Kill(Cross2);
+            DOTween.Kill(Cross2.transform);
             Cross2.transform.DORotate(new Vector3(0, 0, -360), dur, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
         }
     }

@@ -86,7 +86,7 @@ namespace jalvoLia
             for (int i = 0; i < coinIndex; i++)
             {
                 floatCoin = _gameItemMgr.Spawn<FloatCoin>("GameObject/Item/FloatCoin", "GameObject/Item/FloatCoin");
-                floatCoin.SetInit(coinCount);
+                floatCoin.SetInit(coinCount + (i == 0 ? count % coinIndex : 0));
                 floatCoin.Moving(pos, angle + 90 * i, 0.35f);
             }
         }

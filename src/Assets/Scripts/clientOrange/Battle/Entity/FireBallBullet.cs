@@ -74,8 +74,8 @@ namespace jalvoLia
             if (_atk != atk)
             {
                 _atk = atk;
-                _speed = speed;
             }
+            _speed = speed;
         }
 
         public void ScaleTween()

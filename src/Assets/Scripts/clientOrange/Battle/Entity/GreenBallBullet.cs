@@ -95,13 +95,13 @@ namespace jalvoLia
 
             if (_tran.localPosition.x < -5.4f + _wideHalf)
             {
-                SetMoveSpeed(-_angle);
+                SetMoveSpeed(-1);
                 return;
             }
 
             if (_tran.localPosition.x > 5.4f - _wideHalf)
             {
-                SetMoveSpeed(_angle);
+                SetMoveSpeed(1);
                 return;
             }
         }
@@ -117,8 +117,8 @@ namespace jalvoLia
             if (_atk != atk)
             {
                 _atk = atk;
-                _speed = speed;
             }
+            _speed = speed;
             if(_tran.localScale.x != scale)
             {                
                 _tran.localScale =  Vector2.one * scale;

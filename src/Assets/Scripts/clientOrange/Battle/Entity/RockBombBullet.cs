@@ -39,9 +39,9 @@ namespace jalvoLia
             if(_atk!= atk)
             {
                 _atk = atk;
-                _scale = scale;
-                _tran.localScale = Vector2.one * _scale;
             }
+            _scale = scale;
+            _tran.localScale = Vector2.one * _scale;
         }
 
         public void OnStart(Vector2 pos)

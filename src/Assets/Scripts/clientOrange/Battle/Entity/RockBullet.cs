@@ -84,10 +84,10 @@ namespace jalvoLia
             if(_bombAtk != atk)
             {
                 _bombAtk = atk;
-                _bombScale = scale;
-                _speed = speed;
-                _speedOffset = _speed * (DELAYTIME / 5);
             }
+            _bombScale = scale;
+            _speed = speed;
+            _speedOffset = _speed * (DELAYTIME / 5);
         }
 
 

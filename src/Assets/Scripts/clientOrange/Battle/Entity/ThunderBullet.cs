@@ -60,14 +60,14 @@ namespace jalvoLia
             if(_atk != atk)
             {
                 _atk = atk;
-                _speed = distance;
             }
+            _speed = distance;
 
             if(_tran.localScale.x != scale)
             {
-                _netScale = netScale;
                 _tran.localScale = Vector2.one * scale;
             }
+            _netScale = netScale;
         }
 
         #region logic

@@ -19,6 +19,7 @@ namespace jalvoLia
         private void Move(float index)
         {
             SmallBullet buttle = BulletManager.Instance.Spawn<SmallBullet>(GameGlobalData.PlayerBulletType, GameGlobalData.PlayerBulletResPath);
+            buttle.SetPropter(_atk);
             Vector2 originPos = _shootPoint.position;
             buttle.tran.localPosition = originPos;
             float length = index * buttle.wide;
@@ -36,6 +37,7 @@ namespace jalvoLia
         #endregion
         protected override void Operation(ShooterVO vo)
         {
+            _atk = vo.FirePower;
             _distance = 1f / vo.FireBulletCount;
             if (_distance >= vo.FireSpeedMax)
             {

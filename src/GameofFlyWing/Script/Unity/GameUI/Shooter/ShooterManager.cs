@@ -13,6 +13,8 @@ namespace jalvoLia
         {
             switch (vo.Type)
             {
+                case ShooterType.Constant:
+                    return Spawn<ShooterConstant>(vo, parent);
                 case ShooterType.Change:
                     return Spawn<ShooterChange>(vo, parent);
                 case ShooterType.Shot:

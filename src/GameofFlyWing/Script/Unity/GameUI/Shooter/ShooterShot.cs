@@ -45,6 +45,7 @@ namespace jalvoLia
         {
 
             SmallBullet buttle = BulletManager.Instance.Spawn<SmallBullet>(GameGlobalData.PlayerBulletType, GameGlobalData.PlayerBulletResPath);
+            buttle.SetPropter(_atk);
             Vector2 originPos = _shootPoint.position;
             buttle.tran.localPosition = originPos;
             buttle.tran.localRotation = Quaternion.identity;
@@ -64,6 +65,7 @@ namespace jalvoLia
         private void MoveBias(float dir)
         {
             SmallBullet buttle = BulletManager.Instance.Spawn<SmallBullet>(GameGlobalData.PlayerBulletType, GameGlobalData.PlayerBulletResPath);
+            buttle.SetPropter(_atk);
             Vector2 originPos = _shootPoint.position;
             buttle.tran.localPosition = originPos;
             buttle.tran.localRotation = Quaternion.Euler(0, 0, ANGLE * dir);
@@ -79,6 +81,7 @@ namespace jalvoLia
 
         protected override void Operation(ShooterVO vo)
         {
+            _atk = vo.FirePower;
             _distance = 0.8f / vo.FireBulletCount;
 
             if (_distance >= vo.FireSpeedMax)
