@@ -397,8 +397,7 @@ namespace jalvoLia {
 			}
 
 			private float SingleHpToHitCount(int id, float hp) {
-				var hitCountIndex = (id - 1) % 5 + 1;
-				return Mathf.Ceil(hp / (id >= 26 && id <= 30 ? GetSingleHp(id, 1) : hitCountIndex));
+				return Mathf.Ceil(hp / GetSingleHp(id, 1));
 			}
 
 			private float GetHitCount(float min, float max) {
