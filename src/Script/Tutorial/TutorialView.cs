@@ -20,7 +20,7 @@ namespace jalvoLia
         public override void OnLoad() {
             base.OnLoad();
 
-            Transform parent = UIViewManager.Instance.GetLayerTran(90);
+            Transform parent = UIViewManager.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
             CreateView("GameUI/TutorialView", parent);
         }
 

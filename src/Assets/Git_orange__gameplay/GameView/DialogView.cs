@@ -16,7 +16,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            Transform layer90 = Singleton<UIViewManager>.Instance.GetLayerTran(90);
+            Transform layer90 = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
             CreateView("GameUI/DialogView", layer90);
         }
 

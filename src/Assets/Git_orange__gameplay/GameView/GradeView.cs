@@ -14,8 +14,8 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            Transform layer90 = Singleton<UIViewManager>.Instance.GetLayerTran(80);
-            CreateView("GameUI/GradeView", layer90);
+            Transform layer = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORT);
+            CreateView("GameUI/GradeView", layer);
         }
 
         public override void OnInit()

@@ -200,7 +200,7 @@ namespace jalvoLia
 			}
 
 			T ball = GameObject.Instantiate (Resources.Load<T>(key));
-			ball.SetParent (Singleton<UIViewManager>.Instance.GetLayerTran(40));
+			ball.SetParent (Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE));
 			objList.Add (ball);
 			return ball;
 		}

@@ -11,7 +11,7 @@ namespace jalvoLia
         private BulletManager()
         {
             _poolDic = new Dictionary<BulletType, List<Bullet>>();
-            _parent = Singleton<UIViewManager>.Instance.GetLayerTran(40);
+            _parent = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SPRITE);
         }
 
         public T Spawn<T>(BulletType key, string resPath) where T : Bullet, new()

@@ -32,7 +32,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            Transform layer = Singleton<UIViewManager>.Instance.GetLayerTran(1);
+            Transform layer = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_LONG);
             CreateView("GameUI/MainView", layer);
         }
 

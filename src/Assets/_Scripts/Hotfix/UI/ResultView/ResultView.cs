@@ -29,7 +29,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            var layer = Singleton<UIViewManager>.Instance.GetLayerTran(80);
+            var layer = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORT);
             CreateView("GameUI/ResultView", layer);
         }
 

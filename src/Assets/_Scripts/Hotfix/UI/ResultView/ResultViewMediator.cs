@@ -278,7 +278,7 @@ namespace jalvoLia
             if (_timer != null && !_timer.isCancelled)
                 _timer.Cancel();
             SetTranActive(Type.Result);
-            Singleton<UIViewManager>.Instance.LayerShake(1, 0.8f, Vector2.up * 10, 15, 10f, false, false, () =>
+            Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, 0.8f, Vector2.up * 10, 15, 10f, false, false, () =>
             {
                 SendNotification("GAME_RESULT");
             });

@@ -33,7 +33,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            var layer = Singleton<UIViewManager>.Instance.GetLayerTran(90);
+            var layer = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
             CreateView("GameUI/TestView", layer);
         }
 
