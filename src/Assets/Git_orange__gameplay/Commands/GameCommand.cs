@@ -59,14 +59,14 @@ namespace jalvoLia
                         {
                             string type = GameGlobalData.IsTutorial() ? "type@新手登录首页" : "type@登录首页";
                             Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GameBaseLoadSuc", new string[] { type });
-                            int curTime = (int)(GameGlobalData.GetTimestamp() - GameGlobalData.curTime);
+                            int loadTime = (int)(GameGlobalData.GetTimestamp() - GameGlobalData.LaunchTime);
                             string type1 = GameGlobalData.IsTutorial() ? "type@新手第一次加载" : "type@加载";
-                            Singleton<AnalyzeSdk>.Instance.OnEventValue("GameBaseLoadTime", new string[] { type1 }, curTime);
+                            Singleton<AnalyzeSdk>.Instance.OnEventValue("GameBaseLoadTime", new string[] { type1 }, loadTime);
 
                             UrlController.Instance.LoginEnd(GameGlobalData.PlayerType.ToString(),
-                                curTime,
+                                loadTime,
                                 null);
-                            GameAnalysisData.SendLoginSuc(GameGlobalData.PlayerType, curTime);
+                            GameAnalysisData.SendLoginSuc(GameGlobalData.PlayerType, loadTime);
                             if (GameGlobalData.CurHeart == 0)
                             {
                                 GameGlobalData.SetCurHeartCount(1);
@@ -83,7 +83,7 @@ namespace jalvoLia
                 case NotificationName.GAME_START:
                     {
                         GameGlobalData.ItemsInCurrentLevel.Clear();
-                        GameGlobalData.GetDropItemsInGame = string.Empty;
+                        GameGlobalData.DroppedItemTypes = string.Empty;
                         GameAnalysisData.StartGameTime = GameGlobalData.GetTimestamp();
                         GameAnalysisData.TotalGameTime = 0;
                         GameAnalysisData.UseRetry = false;
@@ -111,9 +111,9 @@ namespace jalvoLia
                         //如果世界有枪，并且最大枪存在等待状态，那么改变等待状态
                         if (GameGlobalData.TempWeaponID >= 0
                             && GameGlobalData.TempWeaponID == GameGlobalData.WeaponID
-                            && GameGlobalData.MaxWeaponState == 1)
+                            && GameGlobalData.MaxWeaponState == (int)MaxWeaponState.Free)
                         {
-                            GameGlobalData.SetMaxWeaponState(2);
+                            GameGlobalData.SetMaxWeaponState((int)MaxWeaponState.HasBeenFree);
                         }
 
                         GameProxy gameProxy = (GameProxy)Facade.RetrieveProxy(ProxyName.GAMING);
@@ -189,8 +189,8 @@ namespace jalvoLia
                 }
                 else
                 {
-                    bool b1 = Singleton<AdManager>.Instance.IsLoad("YOUR_REWARDED_AD_UNIT_ID");
-                    if (b1)
+                    bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_REWARDED_AD_UNIT_ID");
+                    if (isLoad)
                     {
                         SendNotification(NotificationName.CONTINUE_INIT);
                     }
@@ -207,14 +207,14 @@ namespace jalvoLia
         /// </summary>
         private void SetAdFailLevel()
         {
-            bool b = Singleton<AdManager>.Instance.IsLoad("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            bool isLoad = Singleton<AdManager>.Instance.IsLoad("YOUR_INTERSTITIAL_AD_UNIT_ID");
 
-            if (!b)
+            if (!isLoad)
             {
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("GetADSFailed", new string[] { "type@2" });
             }
-            bool b1 = GameGlobalData.CanShowADSScreen();
-            if (b && b1)
+            bool canShowAds = GameGlobalData.CanShowADSScreen();
+            if (isLoad && canShowAds)
             {
                 Singleton<AdManager>.Instance.ShowInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID", "failed", AdFailLevelCallback);
             }
@@ -272,10 +272,10 @@ namespace jalvoLia
         {
             Singleton<AnalyzeSdk>.Instance.FinishLevel(GameGlobalData.ActualLevel.ToString());
 
-            var value2 = new System.Collections.Generic.List<string>();
-            value2.Add("failedtimes@" + GameGlobalData.FailCount);
-            value2.Add("lvId@" + GameGlobalData.CurLevel);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", value2.ToArray());
+            var values = new System.Collections.Generic.List<string>();
+            values.Add("failedtimes@" + GameGlobalData.FailCount);
+            values.Add("lvId@" + GameGlobalData.CurLevel);
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleSuc", values.ToArray());
 
             int weaponId = GameGlobalData.WeaponID;
             int weaponLevel = 0;
@@ -303,7 +303,7 @@ namespace jalvoLia
                 weaponGrade.ToString(),
                 GameGlobalData.GotItemInGame(),
                 totalTime.ToString(),
-                GameGlobalData.GetDropItemsInGame,
+                GameGlobalData.DroppedItemTypes,
                 GameAnalysisData.UseRetry ? "1" : "0",
                 1);
 
@@ -320,11 +320,11 @@ namespace jalvoLia
                 Singleton<AnalyzeSdk>.Instance.FailLevel(GameGlobalData.ActualLevel.ToString());
                 GameGlobalData.AddFailCount(1);
             }
-            var value2 = new System.Collections.Generic.List<string>();
+            var values = new System.Collections.Generic.List<string>();
             float hitCount = GameGlobalData.GetCurHitCountPro();
-            value2.Add("progress@" + hitCount);
-            value2.Add("lvId@" + GameGlobalData.CurLevel);
-            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleFailed", value2.ToArray());
+            values.Add("progress@" + hitCount);
+            values.Add("lvId@" + GameGlobalData.CurLevel);
+            Singleton<AnalyzeSdk>.Instance.OnEventByArgs("BattleFailed", values.ToArray());
 
             int weaponId = GameGlobalData.WeaponID;
             int weaponLevel = 0;
@@ -352,7 +352,7 @@ namespace jalvoLia
                 weaponGrade.ToString(),
                 GameGlobalData.GotItemInGame(),
                 totalTime.ToString(),
-                GameGlobalData.GetDropItemsInGame,
+                GameGlobalData.DroppedItemTypes,
                 GameAnalysisData.UseRetry ? "1" : "0",
                 hitCount);
 

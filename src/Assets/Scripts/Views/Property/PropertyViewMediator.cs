@@ -263,7 +263,7 @@ namespace jalvoLia
                 list.Add(string.Format("id@{0}",GameGlobalData.TempWeaponID));
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVedioMaxWeapon", list.ToArray());
                 var list2 = UmConfig.SetCommonParam();
-                list2.Add(string.Format("type@满级试用"));
+                list2.Add("type@满级试用");
                 Singleton<AnalyzeSdk>.Instance.OnEventByArgs("ADSVideoReward", list2.ToArray());
 
                 UrlController.Instance.ShowVedio(GameGlobalData.FailCount.ToString(),GameGlobalData.CurLevel.ToString(),GameGlobalData.CurCoin.ToString(),GameGlobalData.FireSpeedLevel.ToString(),GameGlobalData.FirePowerLevel.ToString(),1.ToString(),"maxweapon",Singleton<PlayerManager>.Instance.GetOutputFire().ToString(), null);
@@ -284,7 +284,7 @@ namespace jalvoLia
         private void OnClickCoinUpGrade(int index)
         {
             _propertyIndex = index;
-            var temp = GameGlobalData.FreeUpGradeIndex - 4;
+            var temp = GameGlobalData.FreeUpGradeIndex - (int)Property.Gold;
             if (temp == index)
             {
                 // 金币属性免费升级索引四为基础金币，五为金币收益
@@ -343,7 +343,7 @@ namespace jalvoLia
 
                 _weaponID = id;
                 // 替换武器 升级的时候会使用试用武器
-                GameGlobalData.SetWeaponID(_weaponID, _weaponID < GameGlobalData.OpenWeaponCount? true : false);
+                GameGlobalData.SetWeaponID(_weaponID, _weaponID < GameGlobalData.OpenWeaponCount);
                 Singleton<PlayerManager>.Instance.ChangeLeaderWeapon();
                 SetWeaponIcon();
             }
@@ -378,7 +378,7 @@ namespace jalvoLia
         private void OnClickWeaponUpGrade(int index)
         {
             _propertyIndex = index;
-            var temp = GameGlobalData.FreeUpGradeIndex - 2;
+            var temp = GameGlobalData.FreeUpGradeIndex - (int)Property.WeaponProperty_1;
             if (temp == index)
             {
                 // 武器免费升级索引二为武器射速，三为武器威力
@@ -487,7 +487,7 @@ namespace jalvoLia
         // 总属性提示
         private void CheckMainUpGradeTip()
         {
-            bool tip = GameGlobalData.FreeUpGradeIndex == 0 || GameGlobalData.FreeUpGradeIndex == 1;
+            bool tip = GameGlobalData.FreeUpGradeIndex == (int)Property.FireSpeed || GameGlobalData.FreeUpGradeIndex == (int)Property.FirePower;
             if (tip)
             {
                 View.tranUpGradeTips[0].GetComponent<Image>().sprite = _mainAtlas.GetSprite(FREE_UPGRADE_TIP);
@@ -510,7 +510,7 @@ namespace jalvoLia
         // 武器升级提示
         private void CheckWeaponUpGradeTip()
         {
-            bool tip = GameGlobalData.FreeUpGradeIndex == 2 || GameGlobalData.FreeUpGradeIndex == 3;
+            bool tip = GameGlobalData.FreeUpGradeIndex == (int)Property.WeaponProperty_1 || GameGlobalData.FreeUpGradeIndex == (int)Property.WeaponProperty_2;
             if (tip)
             {
                 View.tranUpGradeTips[1].GetComponent<Image>().sprite = _mainAtlas.GetSprite(FREE_UPGRADE_TIP);
@@ -529,7 +529,7 @@ namespace jalvoLia
         // 金币属性升级提示
         private void CheckCoinUpGradeTip()
         {
-            bool tip = GameGlobalData.FreeUpGradeIndex == 4 || GameGlobalData.FreeUpGradeIndex == 5;
+            bool tip = GameGlobalData.FreeUpGradeIndex == (int)Property.Gold || GameGlobalData.FreeUpGradeIndex == (int)Property.OffLine;
             if (tip)
             {
                 View.tranUpGradeTips[2].GetComponent<Image>().sprite = _mainAtlas.GetSprite(FREE_UPGRADE_TIP);
@@ -558,28 +558,28 @@ namespace jalvoLia
             }
             WeaponLevelStruct[] weaponLevel = GameJson.Instance.WeaponLevelJson;
             int index = GameGlobalData.WeaponID * 2;
-            int score1 = GameGlobalData.GetWeaponLevel(index, 0);
-            int score2 = GameGlobalData.GetWeaponLevel(index, 1);
+            int speedLevel = GameGlobalData.GetWeaponLevel(index, 0);
+            int powerLevel = GameGlobalData.GetWeaponLevel(index, 1);
             float[] fireSpeedCosts = new float[]{
-                GameUtils.UnitToFloat(weaponLevel[score1].FireScaleCost_1),
-                GameUtils.UnitToFloat(weaponLevel[score1].FireDistanceCost_2),
-                GameUtils.UnitToFloat(weaponLevel[score1].FireWideCost_3),
-                GameUtils.UnitToFloat(weaponLevel[score1].FireScaleCost_4),
-                GameUtils.UnitToFloat(weaponLevel[score1].FireScaleCost_5)
+                GameUtils.UnitToFloat(weaponLevel[speedLevel].FireScaleCost_1),
+                GameUtils.UnitToFloat(weaponLevel[speedLevel].FireDistanceCost_2),
+                GameUtils.UnitToFloat(weaponLevel[speedLevel].FireWideCost_3),
+                GameUtils.UnitToFloat(weaponLevel[speedLevel].FireScaleCost_4),
+                GameUtils.UnitToFloat(weaponLevel[speedLevel].FireScaleCost_5)
             };
             float[] firePowerCosts = new float[]{
-                GameUtils.UnitToFloat(weaponLevel[score2].FirePowerCost_1),
-                GameUtils.UnitToFloat(weaponLevel[score2].FirePowerCost_2),
-                GameUtils.UnitToFloat(weaponLevel[score2].FirePowerCost_3),
-                GameUtils.UnitToFloat(weaponLevel[score2].FirePowerCost_4),
-                GameUtils.UnitToFloat(weaponLevel[score2].FirePowerCost_5)
+                GameUtils.UnitToFloat(weaponLevel[powerLevel].FirePowerCost_1),
+                GameUtils.UnitToFloat(weaponLevel[powerLevel].FirePowerCost_2),
+                GameUtils.UnitToFloat(weaponLevel[powerLevel].FirePowerCost_3),
+                GameUtils.UnitToFloat(weaponLevel[powerLevel].FirePowerCost_4),
+                GameUtils.UnitToFloat(weaponLevel[powerLevel].FirePowerCost_5)
             };
             // 升级射速
             if (GameGlobalData.CurCoin >= fireSpeedCosts[GameGlobalData.WeaponID])
             {
                 return true;
             }
-            else if (GameGlobalData.CurCoin >= firePowerCosts[GameGlobalData.WeaponID] && GameGlobalData.FirePowerLevel > score2)
+            else if (GameGlobalData.CurCoin >= firePowerCosts[GameGlobalData.WeaponID] && GameGlobalData.FirePowerLevel > powerLevel)
             {
                 return true;
             }
@@ -756,8 +756,8 @@ namespace jalvoLia
             WeaponLevelStruct[] weaponLevel = GameJson.Instance.WeaponLevelJson;
             WeaponLevelStruct levelData1 = weaponLevel[levels[0]];
             WeaponLevelStruct levelData2 = weaponLevel[levels[1]];
-            WeaponType index = (WeaponType)weaponID;
-            switch (index)
+            WeaponType weaponType = (WeaponType)weaponID;
+            switch (weaponType)
             {
                 case WeaponType.GreenBall:
                     {
@@ -822,7 +822,7 @@ namespace jalvoLia
                 return;
             }
             
-            int temp = GameGlobalData.FreeUpGradeIndex - 2;
+            int temp = GameGlobalData.FreeUpGradeIndex - (int)Property.WeaponProperty_1;
             if (temp == index)
             {
                 View.btnWeaponUpGrades[index].enabled = true;
@@ -888,7 +888,7 @@ namespace jalvoLia
         // 金币升级按钮
         private void SetCoinUpGradeBtnActive(int index, float cost)
         {
-            var temp = GameGlobalData.FreeUpGradeIndex - 4;
+            var temp = GameGlobalData.FreeUpGradeIndex - (int)Property.Gold;
             if (temp == index)
             {
                 View.btnCoinUpGrades[index].enabled = true;

@@ -6,7 +6,7 @@ namespace jalvoLia
     public class PropertyProxy : Proxy
     {
         public bool isInit;
-        private const int FREE_RATE = 0;
+        private const int MAX_LEVEL_USE_RATE = 0;
         private const int FREE_UPGRADE = 1;
         private int _maxWeaponID;
         private int _tempLevel_0;
@@ -23,7 +23,7 @@ namespace jalvoLia
 
         public void SetMaxWeaponState()
         {
-            _maxLevelUseRate = (int)Singleton<GameJson>.Instance.CommonJson[0].Value;
+            _maxLevelUseRate = (int)Singleton<GameJson>.Instance.CommonJson[MAX_LEVEL_USE_RATE].Value;
 
             //当前攻击副武器状态为免费状态，然后又切换回主武器，可能会出现武器最大等级失效的情况
             var state = (MaxWeaponState)GameGlobalData.MaxWeaponState;
@@ -45,10 +45,10 @@ namespace jalvoLia
                 GameGlobalData.SetTempWeaponID(-1);
             }
 
-            if ((int)state == 0)
+            if (state == MaxWeaponState.UnUsed)
             {
                 int result = UnityEngine.Random.Range(0, 100);
-                state = (MaxWeaponState)(result < _maxLevelUseRate ? 1 : 0);
+                state = result < _maxLevelUseRate ? MaxWeaponState.Free : MaxWeaponState.UnUsed;
             }
             //是否已经在使用临时免费的武器
             else
@@ -62,16 +62,16 @@ namespace jalvoLia
                 }
 
                 //广告存在重新计算使用广告获得武器的状态，不存在直接使用
-                state = (MaxWeaponState)(((state == MaxWeaponState.HasBeenFree || state ==MaxWeaponState.AdUse) && isLoad) ? 3 : 0);
+                state = ((state == MaxWeaponState.HasBeenFree || state ==MaxWeaponState.AdUse) && isLoad) ? MaxWeaponState.AdUse : MaxWeaponState.UnUsed;
 
                 int result = UnityEngine.Random.Range(0, 100);
-                state = (MaxWeaponState)(result < _maxLevelUseRate ? 1 : (int)state);
+                state = result < _maxLevelUseRate ? MaxWeaponState.Free : state;
             }
 
 
             var temp = GameGlobalData.TempWeaponID;
             //有可能副武器全部满级，这时生成的临时武器ID为主武器的ID
-            if ((int)state != 0)
+            if (state != MaxWeaponState.UnUsed)
             {
                 temp = GetMaxWeaponID();
                 if (temp < 0)
@@ -146,7 +146,7 @@ namespace jalvoLia
                         Singleton<PlayerManager>.Instance.ChangeLeaderWeapon();
                     }
                     GameGlobalData.SetTempWeaponID(-1);
-                    GameGlobalData.SetMaxWeaponState(0);
+                    GameGlobalData.SetMaxWeaponState((int)MaxWeaponState.UnUsed);
                     return false;
                 }
                 return true;
