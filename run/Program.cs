@@ -15,7 +15,7 @@ using jalvoLia;
 public static class Program
 {
     private const float FRAME_TIME = 1f / 60f;
-    // The canvas scale that makes UIViewManager.Screen_WF (the half-width venoms keep to) about 7.
+    // The canvas scale that makes UIViewManager.ScreenHalfWidth (the half-width venoms keep to) about 7.
     private const float CANVAS_SCALE = 7f * 2f / 720f;
 
     private static Transform _canvas;

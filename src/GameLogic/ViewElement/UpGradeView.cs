@@ -7,6 +7,6 @@ namespace jalvoLia
 	{
 		public float cost;
 		public Action<int> onUpGrade;
-		public int weaponIndex;
+		public int propertyIndex;
 	}
 }

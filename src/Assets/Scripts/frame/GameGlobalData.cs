@@ -217,7 +217,7 @@ namespace jalvoLia
         public static int DropItemsInLevel = 0;
         public static float BallRedValue = 1f;
         public static float MoveDistance = 0f;
-        public static long curTime = 0;
+        public static long LaunchTime = 0;
 
         // 道具效果
         public static bool IsPlayerBulletEnhanced = false;
@@ -228,9 +228,9 @@ namespace jalvoLia
         public static float ExpandVenomScaleFactor = 1f;
 
         // 每失败一次，掉落武器道具的概率（百分比）
-        public static int ItemType_Weapon_H_Record = 5;
+        public static int WeaponDropRatePerFail = 5;
         public static List<CoinManager.Type> ItemsInCurrentLevel = new List<CoinManager.Type>();
-        public static string GetDropItemsInGame = string.Empty;
+        public static string DroppedItemTypes = string.Empty;
 
         // 病毒的运动角度（度，0 为向上，逆时针为正）
         public static int BarrierInitAngleMin = 150;
@@ -487,12 +487,12 @@ namespace jalvoLia
         }
 
         /// <summary>
-        /// 换武器并存档；flag 为 false 时不存（试用的未解锁武器）
+        /// 换武器并存档；save 为 false 时不存（试用的未解锁武器）
         /// </summary>
-        public static void SetWeaponID(int id, bool flag = true)
+        public static void SetWeaponID(int id, bool save = true)
         {
             WeaponID = id;
-            if (flag)
+            if (save)
             {
                 PlayerPrefs.SetInt(KEY_WEAPON_ID, WeaponID);
             }
@@ -537,12 +537,12 @@ namespace jalvoLia
         }
 
         /// <summary>
-        /// 离线金币：a 加上每一跳（OFFLINE_TICK 秒）perTick 个，时间最多算 OffLineTime
+        /// 离线金币：baseGold 加上每一跳（OFFLINE_TICK 秒）perTick 个，时间最多算 OffLineTime
         /// </summary>
-        public static int MaxGetOutOfflineGold(int a, float perTick)
+        public static int MaxGetOutOfflineGold(int baseGold, float perTick)
         {
             int ticks = (int)GetOutOfflineTime() / OFFLINE_TICK;
-            return a + (int)(ticks * perTick);
+            return baseGold + (int)(ticks * perTick);
         }
 
         /// <summary>

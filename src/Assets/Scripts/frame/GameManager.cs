@@ -23,7 +23,7 @@ namespace jalvoLia
         /// </summary>
         private void Awake()
         {
-            GameGlobalData.curTime = GameGlobalData.GetTimestamp();
+            GameGlobalData.LaunchTime = GameGlobalData.GetTimestamp();
             Input.multiTouchEnabled = false;
             Singleton<AnalyzeSdk>.Instance.Init();
             Singleton<AnalyzeSdk>.Instance.IsTestUm = Singleton<SdkUtils>.Instance.GetUmTest();

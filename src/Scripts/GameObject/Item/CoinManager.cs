@@ -160,7 +160,7 @@ namespace jalvoLia
                 if (progress > 0.25f && progress < 0.8f)
                 {
                     int randomObj = Random.Range(1, 100);
-                    int baseObj = (GameGlobalData.FailCount + 1) * GameGlobalData.ItemType_Weapon_H_Record;
+                    int baseObj = (GameGlobalData.FailCount + 1) * GameGlobalData.WeaponDropRatePerFail;
                     if (randomObj <= baseObj)
                     {
                         GameGlobalData.HasDropWeapon = true;

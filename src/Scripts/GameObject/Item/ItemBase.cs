@@ -55,7 +55,7 @@ namespace jalvoLia
             _tran.localPosition = pos;
             ChangeDirection(-_initDirectAngle, _initDirectAngle);
             this._autoKillTimer = Timer.Register(10f, Clean, AutoKillUpdate);
-            GameGlobalData.GetDropItemsInGame += (int)type + ",";
+            GameGlobalData.DroppedItemTypes += (int)type + ",";
             this.OnInit();
         }
         protected virtual void AutoKillUpdate(float time)

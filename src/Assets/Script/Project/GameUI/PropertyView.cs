@@ -44,7 +44,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            CreateView("GameUI/PropertyView", Singleton<UIViewManager>.Instance.GetLayerTran(90));
+            CreateView("GameUI/PropertyView", Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST));
         }
 
         public override void OnInit()
@@ -64,7 +64,7 @@ namespace jalvoLia
             imgWeapons = new Image[2];
             for (int i = 0; i < imgWeapons.Length; i++)
             {
-                imgWeapons[i] = tranProperty.transform.Find("BtnProperty1/ImgIcon" + i).GetComponent<Image>();
+                imgWeapons[i] = tranProperty.Find("BtnProperty1/ImgIcon" + i).GetComponent<Image>();
             }
             rectTranFreeTip = tranProperty.Find("ImgFreeFrame") as RectTransform;
             objLock = tranProperty.Find("ImgLock").gameObject;

@@ -43,7 +43,7 @@ namespace jalvoLia
         /// </summary>
         public void WeaponUpGradeByFree(object type)
         {
-            UpGradeVO vo = WeaponUpgrade(type);
+            UpGradeVO vo = GetWeaponUpGradeVO(type);
             SetFreeUpGrade();
             WeaponUpGarde(vo, true);
         }
@@ -53,7 +53,7 @@ namespace jalvoLia
         /// </summary>
         public void WeaponUpGradeByCoin(object type)
         {
-            UpGradeVO vo = WeaponUpgrade(type);
+            UpGradeVO vo = GetWeaponUpGradeVO(type);
             GameGlobalData.AddCurCoin(-vo.cost);
             WeaponUpGarde(vo, false);
         }
@@ -63,7 +63,7 @@ namespace jalvoLia
         /// </summary>
         public void CoinUpGradeByCoin(object type)
         {
-            UpGradeVO vo = CoinUpGrade(type);
+            UpGradeVO vo = GetCoinUpGradeVO(type);
             GameGlobalData.AddCurCoin(-vo.cost);
             CoinUpGrade(vo, false);
         }
@@ -73,7 +73,7 @@ namespace jalvoLia
         /// </summary>
         public void CoinUpGradeByFree(object type)
         {
-            UpGradeVO vo = CoinUpGrade(type);
+            UpGradeVO vo = GetCoinUpGradeVO(type);
             SetFreeUpGrade();
             CoinUpGrade(vo, true);
         }
@@ -106,7 +106,7 @@ namespace jalvoLia
         private void WeaponUpGarde(UpGradeVO vo, bool isADS)
         {
             ShowEffect();
-            GameGlobalData.SetWeaponLevel(STEPS, GameGlobalData.WeaponID, vo.weaponIndex);
+            GameGlobalData.SetWeaponLevel(STEPS, GameGlobalData.WeaponID, vo.propertyIndex);
             Singleton<AudioManager>.Instance.PlaySound("levelGrade");
             SendWeaponDataAnalysis(isADS, vo);
         }
@@ -124,8 +124,8 @@ namespace jalvoLia
         private UpGradeVO GetMainUpGradeVO(object type)
         {
             UpGradeVO vo = new UpGradeVO();
-            vo.weaponIndex = (int)type;
-            switch (vo.weaponIndex)
+            vo.propertyIndex = (int)type;
+            switch (vo.propertyIndex)
             {
                 case 0:
                     {
@@ -149,11 +149,11 @@ namespace jalvoLia
         /// <summary>
         /// 获取金币系统的升级配置
         /// </summary>
-        private UpGradeVO CoinUpGrade(object type)
+        private UpGradeVO GetCoinUpGradeVO(object type)
         {
             UpGradeVO vo = new UpGradeVO();
-            vo.weaponIndex = (int)type;
-            switch (vo.weaponIndex)
+            vo.propertyIndex = (int)type;
+            switch (vo.propertyIndex)
             {
                 case 0:
                     {
@@ -173,7 +173,7 @@ namespace jalvoLia
         }
 
         //根据选定的武器进行升级
-        private UpGradeVO WeaponUpgrade(object type)
+        private UpGradeVO GetWeaponUpGradeVO(object type)
         {
             UpGradeVO vo = new UpGradeVO();
             var typeIndex = (int)type;
@@ -202,7 +202,7 @@ namespace jalvoLia
                     vo.cost = typeIndex == 0 ? GameUtils.UnitToFloat(json[origin].FireScaleCost_5) : GameUtils.UnitToFloat(json[origin].FirePowerCost_5);
                     break;
             }
-            vo.weaponIndex = typeIndex;
+            vo.propertyIndex = typeIndex;
             return vo;
         }
 
@@ -214,7 +214,7 @@ namespace jalvoLia
             string eventUnit = string.Empty;
             string idStr = string.Empty;
 
-            var property = (Property)vo.weaponIndex;
+            var property = (Property)vo.propertyIndex;
             switch (property)
             {
                 case Property.FireSpeed:
@@ -263,7 +263,7 @@ namespace jalvoLia
             Property property = Property.FireSpeed;
             string idStr = string.Empty;
 
-            switch (vo.weaponIndex)
+            switch (vo.propertyIndex)
             {
                 case 0:
                     type = "type@射速";
@@ -316,7 +316,7 @@ namespace jalvoLia
             string idStr = string.Empty;
             Property property = Property.Gold;
 
-            switch (vo.weaponIndex)
+            switch (vo.propertyIndex)
             {
                 case 0:
                     type = "type@金币";

@@ -201,8 +201,8 @@ namespace jalvoLia
         {
             var offine = (int)GameGlobalData.GetOutOfflineTime();
             var coinJson = Singleton<GameJson>.Instance.CoinLevelJson[GameGlobalData.CoinOffLineLevel];
-            float get = (coinJson.OffLine / 10f);
-            GameGlobalData.OffLineCoin = GameGlobalData.MaxGetOutOfflineGold(0, get);
+            float perTick = (coinJson.OffLine / 10f);
+            GameGlobalData.OffLineCoin = GameGlobalData.MaxGetOutOfflineGold(0, perTick);
             View.txtOfflineCost.text = GameUtils.FloatToUnit(GameGlobalData.OffLineCoin);
             View.txtOfflineTime.text = GameUtils.ParseSecondToMMSS(GameGlobalData.OffLineTime - offine);
             _offlintTimer = Timer.Register(10f, null, (t) => UpdateLogic(t), true);
@@ -216,8 +216,8 @@ namespace jalvoLia
             if (time >= 10f)
             {
                 var coinJson = Singleton<GameJson>.Instance.CoinLevelJson[GameGlobalData.CoinOffLineLevel];
-                float get = (coinJson.OffLine / 10f);
-                GameGlobalData.OffLineCoin = GameGlobalData.MaxGetOutOfflineGold(0, get);
+                float perTick = (coinJson.OffLine / 10f);
+                GameGlobalData.OffLineCoin = GameGlobalData.MaxGetOutOfflineGold(0, perTick);
 
                 _curTime += 10;
                 if (_curTime == 60f)

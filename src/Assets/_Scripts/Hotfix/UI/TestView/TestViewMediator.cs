@@ -73,11 +73,11 @@ namespace jalvoLia
                 weaponAttr1 = GameGlobalData.WeaponLevels[GameGlobalData.WeaponID * 2];
                 weaponAttr2 = GameGlobalData.WeaponLevels[GameGlobalData.WeaponID * 2 + 1];
             }
-            int now = (int)Singleton<GameJson>.Instance.CommonJson[0].Value;
+            int maxLevelUseRate = (int)Singleton<GameJson>.Instance.CommonJson[0].Value;
             int[] vs = new int[8]{
                 GameGlobalData.FireSpeedLevel, GameGlobalData.FirePowerLevel,
                 GameGlobalData.WeaponID, weaponAttr1, weaponAttr2,
-                GameGlobalData.CoinCountLevel,GameGlobalData.CoinOffLineLevel,now
+                GameGlobalData.CoinCountLevel,GameGlobalData.CoinOffLineLevel,maxLevelUseRate
             };
             for (int i = 0; i < View.inputWeaponParams.Length; i++)
             {

@@ -173,7 +173,7 @@ namespace jalvoLia
             if (other.gameObject.CompareTag(TAG_WALLBUTTOM))
             {
                 _isTop = false;
-                float x = Mathf.Clamp(_tran.localPosition.x, -UIViewManager.Screen_WF + 2, UIViewManager.Screen_WF - 2);
+                float x = Mathf.Clamp(_tran.localPosition.x, -UIViewManager.ScreenHalfWidth + 2, UIViewManager.ScreenHalfWidth - 2);
                 _ballVO.InitPos = new Vector2(x, 10.2f);
                 _tran.localPosition = _ballVO.InitPos;
                 if (_tran.localPosition.x <= 0)
@@ -422,7 +422,7 @@ namespace jalvoLia
             if (!GameGlobalData.IsLayerShake)
             {
                 GameGlobalData.IsLayerShake = true;
-                Singleton<UIViewManager>.Instance.LayerShake(1, _ballVO.Shake, Vector2.up * 30, 10, 10, false, false, ShakeCallback);
+                Singleton<UIViewManager>.Instance.LayerShake(UIViewManager.LAYER_LONG, _ballVO.Shake, Vector2.up * 30, 10, 10, false, false, ShakeCallback);
             }
         }
 

@@ -153,7 +153,7 @@ namespace jalvoLia {
 
 		public override void Init(PlayerVO vo, Transform parent) {
 			base.Init(vo, parent);
-			BORDER_X = UIViewManager.Screen_WF;
+			BORDER_X = UIViewManager.ScreenHalfWidth;
 			this.InitWeapons(vo);
 			this._playerVO = vo;
 			this._tran.localPosition = GameGlobalData.Player_InitPos;

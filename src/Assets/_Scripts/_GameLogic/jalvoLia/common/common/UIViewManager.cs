@@ -8,7 +8,7 @@ namespace jalvoLia
 {
     public class UIViewManager : Singleton<UIViewManager>
     {
-        public static float Screen_WF = 0;
+        public static float ScreenHalfWidth = 0;
         private enum Type
         {
             UI,
@@ -50,7 +50,7 @@ namespace jalvoLia
             SetLayer(LAYER_SHORT, Type.UI);
             SetLayer(LAYER_SHORTEST, Type.UI);
             SetLayer(LAYER_SPRITE, Type.Sprite);
-            Screen_WF = (Screen.width * ScreenScale / 0.01f) / 100 / 2f;
+            ScreenHalfWidth = (Screen.width * ScreenScale / 0.01f) / 100 / 2f;
         }
         public float GetScreenWide()
         {

@@ -107,9 +107,6 @@ namespace jalvoLia
                     _timer = Timer.Register(0.1f, null, BgMove, true);
                 }
             }
-            else
-            {
-            }
         }
 
         /// <summary> 背景移动 </summary>

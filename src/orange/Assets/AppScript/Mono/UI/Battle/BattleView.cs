@@ -45,7 +45,7 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            Transform tranRoot = Singleton<UIViewManager>.Instance.GetLayerTran(60);
+            Transform tranRoot = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_MID);
             CreateView("GameUI/BattleView", tranRoot);
         }
 
@@ -59,7 +59,7 @@ namespace jalvoLia
             TranLevel = tranRoot.Find("TranLevel") as RectTransform;
             TxtProgress = tranRoot.Find("TranProgress/TxtProgress").GetComponent<Text>();
             AnimWidgetProgress = tranRoot.Find("TranProgress").GetComponent<AnimatorWidget>();
-            ImgProgress = tranRoot.transform.Find("TranProgress/TranProgress/ImgProgress");
+            ImgProgress = tranRoot.Find("TranProgress/TranProgress/ImgProgress");
             TxtCurCoin = tranRoot.Find("TranProgress/TxtCurCoin").GetComponent<Text>();
             TranCoin = tranRoot.Find("TranProgress/TxtCurCoin/ImgCoin");
             ImgMark_0 = tranRoot.Find("ImgMark_0").GetComponent<Image>();
