@@ -81,7 +81,7 @@ namespace Tests
             var orders = new HashSet<string>();
             for (int i = 0; i < 100; i++)
             {
-                orders.Add(string.Join(",", LevelCoomon.GetDisorderBytes(new List<int> { 1, 2, 3 })));
+                orders.Add(string.Join(",", LevelCoomon.GetDisorderList(new List<int> { 1, 2, 3 })));
             }
             Assert.Equal(6, orders.Count);
         }

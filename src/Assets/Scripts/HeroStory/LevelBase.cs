@@ -212,30 +212,30 @@ namespace jalvoLia
 		protected CoinVO[][] GetCoinVO(int jsonCost, int divideCount)
 		{
 			CoinStruct[] coinTable = Singleton<GameJson>.Instance.CoinJson;
-			int l = (int)Mathf.Pow(2f, (float)(divideCount - 1));
-			CoinVO[][] coinVos = new CoinVO[l][];
-			int[] divideSumArr = new int[l];
+			int pieceCount = (int)Mathf.Pow(2f, divideCount - 1);
+			CoinVO[][] coinVos = new CoinVO[pieceCount][];
+			int[] divideSumArr = new int[pieceCount];
 			if (divideCount == 1)
 			{
 				divideSumArr [0] = jsonCost;
 			}
-			else if (jsonCost < l)
+			else if (jsonCost < pieceCount)
 			{
 				for (int i = 0; i < jsonCost; i++)
 				{
 					divideSumArr [i] = 1;
 				}
 
-				for (int j = jsonCost; j < l; j++)
+				for (int j = jsonCost; j < pieceCount; j++)
 				{
 					divideSumArr [j] = 0;
 				}
 			}
 			else
 			{
-				divideSumArr [0] = UnityEngine.Random.Range (1, jsonCost - l);
+				divideSumArr [0] = UnityEngine.Random.Range (1, jsonCost - pieceCount);
 				jsonCost -= divideSumArr [0];
-				int subCount = l - 1;
+				int subCount = pieceCount - 1;
 				for (int j = 1; j < subCount; j++)
 				{
 					divideSumArr [j] = UnityEngine.Random.Range (1, jsonCost - (subCount) + j);
@@ -267,24 +267,24 @@ namespace jalvoLia
 
 		protected int[] GetCoinCost(CoinStruct[] coinJson, int jsonCost)
 		{
-			int[] array = new int[coinJson.Length];
-			for (int j = 0; j < array.Length; j++)
+			int[] counts = new int[coinJson.Length];
+			for (int j = 0; j < counts.Length; j++)
 			{
-				array [j] = 0;
+				counts [j] = 0;
 			}
-			int num = jsonCost;
+			int rest = jsonCost;
 			for (int k = coinJson.Length - 1; k >= 0; k--)
 			{
-				int num2 = num % coinJson [k].Cost;
-				if (num2 == 0)
+				int remainder = rest % coinJson [k].Cost;
+				if (remainder == 0)
 				{
-					array [k] = num / coinJson [k].Cost;
-					return array;
+					counts [k] = rest / coinJson [k].Cost;
+					return counts;
 				}
-				array [k] = num / coinJson [k].Cost;
-				num = num2;
+				counts [k] = rest / coinJson [k].Cost;
+				rest = remainder;
 			}
-			return array;
+			return counts;
 		}
 
 		#endregion

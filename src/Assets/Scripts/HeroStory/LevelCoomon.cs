@@ -24,7 +24,7 @@ namespace jalvoLia
 		private int _endIndex;
 		private int _curCount;
 
-		List<int> l = new List<int> ();
+		List<int> _spawnBatchBounds = new List<int> ();
 		LevelDataHandle handle;
 
 		public LevelCoomon()
@@ -37,8 +37,8 @@ namespace jalvoLia
 			base.SetLevelData (curLevel, level);
 
 			BarrierCombineStruct[] combine = Singleton<GameJson>.Instance.BarrierCombineJson;
-			int kk = UnityEngine.Random.Range(0, level.CombineIDs.Length);
-			int index = level.CombineIDs [kk];
+			int combineIdIndex = UnityEngine.Random.Range(0, level.CombineIDs.Length);
+			int index = level.CombineIDs [combineIdIndex];
 			lvType = level.IsBoss;
 			if (combine.Length >= index)
 			{
@@ -98,8 +98,8 @@ namespace jalvoLia
 			temp.HitEffect = (float)t.HitEffect;
 
 			float newCount = ballVO.HitCount / 2f;
-			float xx = Mathf.Floor(newCount);
-			float addX = newCount - xx;
+			float wholeCount = Mathf.Floor(newCount);
+			float addX = newCount - wholeCount;
 			if (newCount < 1)
 			{
 				newCount = 1;
@@ -160,8 +160,8 @@ namespace jalvoLia
 			if (GameGlobalData.ShowValue <= _showBound)
 			{
 				int roundsLength = _rounds.Length;
-				bool isNum = false;
-				bool isBool = false;
+				bool isBoss = false;
+				bool isLastRound = false;
 				if (!showTips)
 				{
 					if (roundsLength > 1)
@@ -169,25 +169,25 @@ namespace jalvoLia
 						if (lvType == LvBoss)
 						{
 							if (roundsLength == _roundsIndex) {//最后一轮
-								isNum = true;
-								isBool = true;
+								isBoss = true;
+								isLastRound = true;
 							}
 						}
 						else if (lvType == LvNomal)
 						{
 							if (roundsLength == _roundsIndex) {
-								isNum = false;
-								isBool = true;
+								isBoss = false;
+								isLastRound = true;
 							} 
 						}
 					}
 
-					if (isBool)
+					if (isLastRound)
 					{
 						if (!showTips)
 						{
 							showTips = true;
-							ApplicationFacade.Instance.SendNotification ("BATTLE_BOSSTIPS", isNum);
+							ApplicationFacade.Instance.SendNotification ("BATTLE_BOSSTIPS", isBoss);
 						}
 					}
 					else
@@ -209,17 +209,17 @@ namespace jalvoLia
 				_curTime = 0;
 				if (_listLength > _levelProgress)
 				{
-					int count1 = _rounds [_roundsIndex];
+					int roundCount = _rounds [_roundsIndex];
 					int levelProgress = _levelProgress;
 
 					_roundsIndex++;
 
 					const int length = 3;
-					int num = count1 / length;
-					int num2 = count1 % length;//余数
-					if (num == 0)
+					int batchCount = roundCount / length;
+					int remainder = roundCount % length;//余数
+					if (batchCount == 0)
 					{//不够3个病毒
-						_levelProgress += count1;
+						_levelProgress += roundCount;
 						for (int i = levelProgress; i < _levelProgress; i++)
 						{
 							BallVO data = _dataList [i];
@@ -234,23 +234,23 @@ namespace jalvoLia
 					}
 					else
 					{//至少3个病毒
-						if (num2 > 0)
+						if (remainder > 0)
 						{
-							num++;
+							batchCount++;
 						}
 
-						for (int i = 0; i < num; i++)
+						for (int i = 0; i < batchCount; i++)
 						{
 							//当到最后一次并且还有余数
-							if (i == num - 1)
+							if (i == batchCount - 1)
 							{
-								if (num2 == 0)
+								if (remainder == 0)
 								{
 									_levelProgress += length;
 								}
 								else
 								{
-									_levelProgress += num2;
+									_levelProgress += remainder;
 								}
 							}
 							else
@@ -258,18 +258,18 @@ namespace jalvoLia
 								_levelProgress += length;
 							}
 
-							l.Add (levelProgress);
-							l.Add (_levelProgress);
+							_spawnBatchBounds.Add (levelProgress);
+							_spawnBatchBounds.Add (_levelProgress);
 							levelProgress = _levelProgress;
 
 							//每隔1秒生成一批
 							Timer.Register (1f * i, () =>
 								{
-									int e = l[0];
-									int start = l [1];
-									l.RemoveAt (0);
-									l.RemoveAt (0);
-									for (int j = e; j < start; j++) {
+									int start = _spawnBatchBounds[0];
+									int end = _spawnBatchBounds [1];
+									_spawnBatchBounds.RemoveAt (0);
+									_spawnBatchBounds.RemoveAt (0);
+									for (int j = start; j < end; j++) {
 										BallVO data = _dataList [j];
 										BarrierBase barrier = GetVenomState (data.Type);
 										barrier.Spawn (data);
@@ -387,10 +387,10 @@ namespace jalvoLia
 				}
 			}
 
-			hasItemNum = GetDisorderBytes (hasItemNum);
+			hasItemNum = GetDisorderList (hasItemNum);
 			LevelStruct lf = Singleton<GameJson>.Instance.LevelJson [GameGlobalData.CurLevel];
-			int[] num = lf.ItemsDropNum;
-			int itemNum = num [0];
+			int[] dropNums = lf.ItemsDropNum;
+			int itemNum = dropNums [0];
 			while (hasItemNum.Count > 0)
 			{
 				int eIndex = hasItemNum[0];
@@ -403,9 +403,9 @@ namespace jalvoLia
 				{
 					if (eIndex == j)
 					{
-						BallVO ee = battleData[j];
-						ee.HasItem = 1;
-						battleData[j] = ee;
+						BallVO ball = battleData[j];
+						ball.HasItem = 1;
+						battleData[j] = ball;
 						itemNum--;
 					}
 				}
@@ -414,7 +414,7 @@ namespace jalvoLia
 			return battleData;
 		}
 
-		public static List<int> GetDisorderBytes(List<int> arr)
+		public static List<int> GetDisorderList(List<int> arr)
 		{
 			List<int> temp = new List<int>();
 			int iLen = arr.Count;

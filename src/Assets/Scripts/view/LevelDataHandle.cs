@@ -160,11 +160,10 @@ namespace jalvoLia {
 				if (_barrierCombineJson.BossID != 0) {
 					ids.Add(_barrierCombineJson.BossID);
 					var hitCount = GetBossHitCount(level);
-					var str = GameUtils.FloatToUnit(hitCount);
-					hits.Add(str);
+					hits.Add(GameUtils.FloatToUnit(hitCount));
 					dirs.Add(UnityEngine.Random.Range(0, 2));
-					var hp = GetCoin(hitCount);
-					coins.Add((int)hp);
+					var coin = GetCoin(hitCount);
+					coins.Add((int)coin);
 					rounds[rounds.Count - 1] += 1;
 				}
 
@@ -372,8 +371,7 @@ namespace jalvoLia {
 			/// <returns>The coin.</returns>
 			/// <param name="hp">Hp.</param>
 			private float GetCoin(float hp) {
-				var coin = Mathf.Ceil(hp * _coin / _totalHp);
-				return coin;
+				return Mathf.Ceil(hp * _coin / _totalHp);
 			}
 
 			/// <summary>
@@ -392,8 +390,7 @@ namespace jalvoLia {
 					return count;
 				}
 
-				var num = Mathf.Ceil(hitCount * hitCountIndex);
-				return num;
+				return Mathf.Ceil(hitCount * hitCountIndex);
 			}
 
 			private float SingleHpToHitCount(int id, float hp) {
@@ -423,7 +420,7 @@ namespace jalvoLia {
 
 			private float GetBossHitCount(int level) {
 				var fixedNumber = 0.27f;
-				var num = Mathf.Min((9 + (float)(level + 1) / 2f), 36f) * fixedNumber * _dps;
+				var num = Mathf.Min((9 + (level + 1) / 2f), 36f) * fixedNumber * _dps;
 				return Mathf.Ceil(num);
 			}
 		#endregion 方法

@@ -21,17 +21,15 @@ namespace jalvoLia
             _needles = new List<SpriteRenderer>();
             foreach (Transform needle in Needle1)
             {
-                Transform n = needle;
-                DOTween.Kill(n, true);
-                n.DOScaleY(n.localScale.y - 0.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
+                DOTween.Kill(needle, true);
+                needle.DOScaleY(needle.localScale.y - 0.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
                 _needles.Add(needle.GetComponent<SpriteRenderer>());
             }
 
             foreach (Transform needle in Needle2)
             {
-                Transform n = needle;
-                DOTween.Kill(n, true);
-                n.DOScaleY(n.localScale.y - 0.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
+                DOTween.Kill(needle, true);
+                needle.DOScaleY(needle.localScale.y - 0.15f, 0.5f).SetLoops(-1, LoopType.Yoyo);
                 _needles.Add(needle.GetComponent<SpriteRenderer>());
             }
         }
@@ -185,9 +183,9 @@ namespace jalvoLia
             base.SetRotate();
             float time = 4 * _ballVO.DivideCount;
             DOTween.Kill(Needle1);
-            Needle1.GetComponent<Transform>().DORotate(new Vector3(0, 0, 360), time, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
+            Needle1.DORotate(new Vector3(0, 0, 360), time, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
             DOTween.Kill(Needle2);
-            Needle2.GetComponent<Transform>().DORotate(new Vector3(0, 0, -360), time, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
+            Needle2.DORotate(new Vector3(0, 0, -360), time, RotateMode.WorldAxisAdd).SetLoops(-1, LoopType.Incremental);
         }
     }
 }

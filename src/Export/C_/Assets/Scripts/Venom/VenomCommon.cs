@@ -40,8 +40,8 @@ namespace jalvoLia
         protected int _createItemLevelLimit = 2;
         protected float _coinBulletCreateCoinPeriod = 0.1f;
 
-        static int[] arr = new int[] { 15, 15, 15, 15, 400 };
-        static int[] arr1 = new int[2];
+        static int[] vibrateDurations = new int[] { 15, 15, 15, 15, 400 };
+        static int[] vibratedFlags = new int[2];
 
         public Color GetCurrentColor
         {
@@ -473,12 +473,12 @@ namespace jalvoLia
                     {
                         return;
                     }
-                    var rand = Random.Range(0f, (float)sum);
+                    var rand = Random.Range(0f, sum);
                     for (int i = 0; i < weights.Length; i++)
                     {
                         if (rand <= weights[i])
                         {
-                            CoinManager.Type type = (CoinManager.Type)(i + (int)(CoinManager.Type.ReduceTimer - 1) + 1);
+                            CoinManager.Type type = (CoinManager.Type)(i + (int)CoinManager.Type.ReduceTimer);
                             Singleton<CoinManager>.Instance.Sqawn(transform.localPosition, type);
                             break;
                         }
@@ -583,14 +583,14 @@ namespace jalvoLia
 
         void ShowVibrator(int divideCount)
         {
-            Singleton<SdkUtils>.Instance.ShowVibratorNoDelay(arr[divideCount - 1]);
+            Singleton<SdkUtils>.Instance.ShowVibratorNoDelay(vibrateDurations[divideCount - 1]);
             if (divideCount <= 4)
             {
-                arr1[0] = 1;
+                vibratedFlags[0] = 1;
             }
             else if (divideCount == 5)
             {
-                arr1[1] = 1;
+                vibratedFlags[1] = 1;
             }
         }
 
