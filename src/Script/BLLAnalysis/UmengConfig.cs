@@ -141,7 +141,7 @@ namespace jalvoLia
 		public const string GETOFFLINEGOLD = "GetOfflineGold";						//事件名
 		public const string GETOFFLINEGOLD_ADS = "video@{0}";						//key-video  0失败，1成功
 
-		private static List<string> SetCommonParam1(int lvId, int failedTimes, int curGold,
+		private static List<string> SetCommonParam(int lvId, int failedTimes, int curGold,
 			int speedLv, int fireLv, string totalFireValue, int life)
 		{
 			List<string> temp = new List<string> ();
@@ -165,7 +165,7 @@ namespace jalvoLia
 
 		public static List<string> SetCommonParam()
 		{
-			return UmConfig.SetCommonParam1 (
+			return UmConfig.SetCommonParam (
 				GameGlobalData.CurLevel, 
                 GameGlobalData.FailCount,
                 (int)GameGlobalData.CurCoin,

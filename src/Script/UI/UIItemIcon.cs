@@ -19,7 +19,7 @@ public class UIItemIcon : MonoBehaviour {
 	}
 
 	Vector2 GetAnchoredPos(int index) {
-		return GridSize * (float)index + new Vector2(0, 550f);
+		return GridSize * index + new Vector2(0, 550f);
 	}
 
 	public void AppendChild(Transform tran) {

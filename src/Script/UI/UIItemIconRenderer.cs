@@ -16,7 +16,7 @@ namespace jalvoLia{
 		void UpdateCountDown(float time) {
 			var lineCount = _posCount - 1;
 			var percent = 1 - Mathf.Clamp01(time / 6f);
-			percent *= (float)lineCount;
+			percent *= lineCount;
 			int index = Mathf.FloorToInt(percent);
 
 			if (percent >= lineCount) percent = 1;

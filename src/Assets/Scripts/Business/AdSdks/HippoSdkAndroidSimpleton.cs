@@ -123,7 +123,7 @@ namespace jalvoLia
         { 
             if (_isDebug)
             {
-                Simpleton.AndroidLogE("-------unity回调adRewarded---------" + hippoPlacementId);;
+                Simpleton.AndroidLogE("-------unity回调adRewarded---------" + hippoPlacementId);
                 Debug.Log("hippo_sdk : adRewarded|" + hippoPlacementId);
             }
             _videoEvent.OnReward(hippoPlacementId,"video",0);

@@ -173,8 +173,7 @@ namespace jalvoLia
         public bool GetIsAdDebug()
         {
             AndroidJavaObject activity = GetMainActivity();
-            bool is_debug = activity.Call<bool>("getIsAdDebug");
-            return is_debug;
+            return activity.Call<bool>("getIsAdDebug");
         }
         /// <summary>
         /// 获取广告是否是测试的值
@@ -184,8 +183,7 @@ namespace jalvoLia
         private bool GetAdTestAndroid()
         {
             AndroidJavaObject activity = GetMainActivity();
-            bool is_test = activity.Call<bool>("getIsAdTest");
-            return is_test;
+            return activity.Call<bool>("getIsAdTest");
         }
 
         /// <summary>
@@ -195,8 +193,7 @@ namespace jalvoLia
         private bool GetUmTestAndroid()
         {
             AndroidJavaObject activity = GetMainActivity();
-            bool is_test = activity.Call<bool>("getIsUmTest");
-            return is_test;
+            return activity.Call<bool>("getIsUmTest");
         }
         /// <summary>
         /// 获取友盟是否处于debug状态
@@ -207,8 +204,7 @@ namespace jalvoLia
         {
 
             AndroidJavaObject activity = GetMainActivity();
-            bool is_debug = activity.Call<bool>("getIsUmDebug");
-            return is_debug;
+            return activity.Call<bool>("getIsUmDebug");
         }
 
 
@@ -222,8 +218,7 @@ namespace jalvoLia
         private bool IsABTestAndroid(string key, string value)
         {
             AndroidJavaObject activity = GetMainActivity();
-            bool is_ab = activity.Call<bool>("isABTestKey", key, value);
-            return is_ab;
+            return activity.Call<bool>("isABTestKey", key, value);
         }
         /// <summary>
         /// get key's ABTest  value
@@ -234,15 +229,13 @@ namespace jalvoLia
         private string GetABTestAndroid(string key)
         {
             AndroidJavaObject activity = GetMainActivity();
-            string value = activity.Call<string>("getABTestValue", key);
-            return value;
+            return activity.Call<string>("getABTestValue", key);
         }
 
         private AndroidJavaObject GetMainActivity()
         {
             AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            return jo;
+            return jc.GetStatic<AndroidJavaObject>("currentActivity");
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace jalvoLia {
 
 		private const float BORDER_Y = 8.5f;
 
-		private const float BORDER_YY = 10f;
+		private const float BORDER_Y_BOTTOM = 10f;
 
 		/// <summary>
 		/// 飛彈左右邊界
@@ -242,7 +242,7 @@ namespace jalvoLia {
 		private Vector3 GetTouchPrePos(Vector3 pos, bool isWorld = true) {
 			var vec2 = isWorld ? this._camera.ScreenToWorldPoint(pos) : pos;
 			var X = Mathf.Clamp(vec2.x, -BORDER_X, BORDER_X);
-			var Y = Mathf.Clamp(vec2.y, -BORDER_YY, BORDER_Y);
+			var Y = Mathf.Clamp(vec2.y, -BORDER_Y_BOTTOM, BORDER_Y);
 
 			return new Vector3(X, Y);
 		}
@@ -251,7 +251,7 @@ namespace jalvoLia {
 			this._touchPrePos = isWorld ? this._camera.ScreenToWorldPoint(pos) : pos;
 			var vec2 = this._approachPos + (this._touchPrePos - this._pressPrePos);
 			var X = Mathf.Clamp(vec2.x, -BORDER_X, BORDER_X);
-			var Y = Mathf.Clamp(vec2.y, -BORDER_YY, BORDER_Y);
+			var Y = Mathf.Clamp(vec2.y, -BORDER_Y_BOTTOM, BORDER_Y);
 			return new Vector3(X, Y);
 		}
 

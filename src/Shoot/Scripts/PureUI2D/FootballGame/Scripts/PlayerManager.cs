@@ -246,47 +246,36 @@ namespace jalvoLia {
 			var weaponLevelStructRight = weaponLevelStructs[levelRightIndex];
 			switch ((WeaponType)id) {
 			case WeaponType.GreenBall:
-				var scale_0 = weaponLevelStructLeft.FireScale_1;
-				var power_0 = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_1);
 				vo.Type = ShooterType.GreenBall;
-				vo.FireScale = scale_0;
+				vo.FireScale = weaponLevelStructLeft.FireScale_1;
 				vo.BulletMoveSpeed = weaponStruct.BulletSpeed;
-				vo.FirePower = power_0;
+				vo.FirePower = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_1);
 				vo.FireDistance = weaponStruct.FireDistance;
 				break;
 			case WeaponType.FireBall:
-				var distance_2 = weaponLevelStructLeft.FireDistance_2;
-				var power_2 = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_2);
 				vo.Type = ShooterType.Angle;
 				vo.BulletMoveSpeed = weaponStruct.BulletSpeed;
-				vo.FirePower = power_2;
-				vo.FireDistance = distance_2;
+				vo.FirePower = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_2);
+				vo.FireDistance = weaponLevelStructLeft.FireDistance_2;
 				break;
 			case WeaponType.Laser:
-				var scale_3 = weaponLevelStructLeft.FireWide_3;
-				var power_3 = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_3);
 				vo.Type = ShooterType.Laser;
-				vo.FirePower = power_3;
-				vo.FireScale = scale_3;
+				vo.FirePower = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_3);
+				vo.FireScale = weaponLevelStructLeft.FireWide_3;
 				vo.FireDistance = weaponStruct.FireDistance;
 				break;
 			case WeaponType.Rocket:
-				var scale_4 = weaponLevelStructLeft.FireScale_4;
-				var power_4 =GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_4);
 				vo.Type = ShooterType.Follow;
-				vo.FirePower = power_4;
+				vo.FirePower = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_4);
 				vo.FireDistance = weaponStruct.FireDistance;
-				vo.FireScale = scale_4;
+				vo.FireScale = weaponLevelStructLeft.FireScale_4;
 				vo.BulletMoveSpeed = weaponStruct.BulletSpeed;
 				break;
 			case WeaponType.Thunder:
-				var scale_5 = weaponLevelStructLeft.FireScale_5;
-				var power_5 = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_5);
-				var fireNetScale_5 = weaponLevelStructLeft.FireNetScale_5;
 				vo.Type = ShooterType.Thunder;
-				vo.FirePower = power_5;
-				vo.FireScale = scale_5;
-				vo.NetScale = fireNetScale_5;
+				vo.FirePower = GameUtils.UnitToFloat(weaponLevelStructRight.FirePower_5);
+				vo.FireScale = weaponLevelStructLeft.FireScale_5;
+				vo.NetScale = weaponLevelStructLeft.FireNetScale_5;
 				vo.FireDistance = weaponStruct.FireDistance;
 				vo.BulletMoveSpeed = weaponStruct.BulletSpeed;
 				break;

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-#if UNITY_IPHONE
-#endif
 
 public class HippoSdk {
     static AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

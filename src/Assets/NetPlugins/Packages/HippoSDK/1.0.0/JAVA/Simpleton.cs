@@ -117,11 +117,11 @@ public class Simpleton {
             }
         }
     }
-    public delegate void HippoAdClicked(string adType, string errorMessage);
+    public delegate void HippoAdClicked(string adType, string hippoPlacementId);
     public delegate void HippoAdClosed(string adType, string hippoPlacementId);
     public delegate void HippoAdError(string adType, string errorMessage);
     public delegate void HippoAdLoaded(string adType, string hippoPlacementId);
-    public delegate void HippoAdShown(string adType, string errorMessage);
+    public delegate void HippoAdShown(string adType, string hippoPlacementId);
     public delegate void HippoRewarded(string hippoPlacementId);
 
 

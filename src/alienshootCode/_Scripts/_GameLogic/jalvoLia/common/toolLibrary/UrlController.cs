@@ -11,7 +11,7 @@ public class UrlController : MonoBehaviour
     private const string URLTEST = "http://192.168.2.180:8102";
     private const string URLRELEASE = "http://stats.example:8202";
     private bool _isDebug;
-    private string _url = "http://stats.example:8202";
+    private string _url = URLRELEASE;
     private Dictionary<string, string> _postData = new Dictionary<string, string>();
     void Awake()
     {
@@ -108,8 +108,7 @@ public class UrlController : MonoBehaviour
         data["deviceName"] = SystemInfo.deviceModel;
         data["deviceType"] = SystemInfo.deviceType.ToString();
         data["system"] = SystemInfo.operatingSystem;
-        string name = "loginStart";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("loginStart"), data, action));
     }
     /// <summary>
     /// 加载完成
@@ -122,8 +121,7 @@ public class UrlController : MonoBehaviour
         SetUseData(data);
         data["newGuide"] = isFirstPlay;
         data["loadTime"] = time.ToString();
-        string name = "loginEnd";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("loginEnd"), data, action));
     }
     /// <summary>
     /// 开始游戏
@@ -140,8 +138,7 @@ public class UrlController : MonoBehaviour
         Dictionary<string, string> data = commonParam(lvId, failedTimes, curGold, speedLv, fireLv, totalFireValue);
         SetUseData(data);
         data["newGuide"] = isFirstPlay;
-        string name = "stageStart";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("stageStart"), data, action));
     }
     /// <summary>
     /// 结束游戏
@@ -177,8 +174,7 @@ public class UrlController : MonoBehaviour
         data["hasRetry"] = hasRetry;
         data["progress"] = progress.ToString();
         data["maxWeapon"] = GameGlobalData.TempWeaponID == -1 ? "0" : "1";
-        string name = "stageEnd";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("stageEnd"), data, action));
     }
     /// <summary>
     /// 升级
@@ -198,8 +194,7 @@ public class UrlController : MonoBehaviour
         SetUseData(data);
         data["isVedio"] = isVedio;
         data["upgradeType"] = upgradeType;
-        string name = "upgrade";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("upgrade"), data, action));
     }
     /// <summary>
     /// 升级金币
@@ -220,8 +215,7 @@ public class UrlController : MonoBehaviour
         SetUseData(data);
         data["isVedio"] = isVedio;
         data["upgradeType"] = upgradeType;
-        string name = "upgradeGold";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("upgradeGold"), data, action));
     }
     /// <summary>
     /// 升级武器
@@ -244,8 +238,7 @@ public class UrlController : MonoBehaviour
         data["isVedio"] = isVedio;
         data["upgradeType"] = upgradeType;
         data["weaponId"] = weaponId;
-        string name = "upgradeWeapon";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("upgradeWeapon"), data, action));
     }
     /// <summary>
     /// 武器升满级
@@ -264,8 +257,7 @@ public class UrlController : MonoBehaviour
         Dictionary<string, string> data = commonParam(lvId, failedTimes, curGold, speedLv, fireLv, totalFireValue);
         SetUseData(data);
         data["weaponId"] = weaponId;
-        string name = "maxWeapon";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("maxWeapon"), data, action));
     }
     /// <summary>
     /// 获取离线金币
@@ -286,8 +278,7 @@ public class UrlController : MonoBehaviour
         SetUseData(data);
         data["getGold"] = getGold;
         data["isVedio"] = vedio;
-        string name = "getOfflineGold";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("getOfflineGold"), data, action));
     }
     /// <summary>
     /// 播放视频
@@ -308,8 +299,7 @@ public class UrlController : MonoBehaviour
         SetUseData(data);
         data["vedioType"] = vedioType;
         data["path"] = path;
-        string name = "showVedio";
-        StartCoroutine(PostUrl(GetUrl(name), data, action));
+        StartCoroutine(PostUrl(GetUrl("showVedio"), data, action));
     }
     #endregion
     /// <summary>
