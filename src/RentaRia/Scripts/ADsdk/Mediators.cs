@@ -27,15 +27,15 @@ public static class NotificationName
     public const string BG_ZOOM = "BG_ZOOM";
     public const string BG_MOVE = "BG_MOVE";
 
-    public const string BATTLE_VIEW_INIT = "BATTLE_INIT";
-    public const string BATTLE_VIEW_BOSSTPIS = "BATTLE_BOSSTIPS";
+    public const string BATTLE_INIT = "BATTLE_INIT";
+    public const string BATTLE_BOSSTIPS = "BATTLE_BOSSTIPS";
     public const string BATTLE_START_GAME = "BATTLE_START_GAME";
     public const string BATTLE_END_GAME = "BATTLE_END_GAME";
     public const string BATTLE_EXIT_GAME = "BATTLE_EXIT_GAME";
     public const string BATTLE_PASS_GAME = "BATTLE_PASS_GAME";
     public const string BATTLE_HIDE = "BATTLE_HIDE";
     public const string BATTLE_SET_PROGRESS = "BATTLE_SET_PROGRESS";
-    public const string BATTLE_GAMING_MARK = "BATTLE_MARK";
+    public const string BATTLE_MARK = "BATTLE_MARK";
     public const string BATTLE_GAIN_ITEM = "BATTLE_GAIN_ITEM";
     public const string BATTLE_SET_PROGRESS_TIMER = "BATTLE_SET_PROGRESS_TIMER";
     public const string BATTLE_SET_ICE = "BATTLE_SET_ICE";
@@ -61,10 +61,6 @@ public static class NotificationName
     public const string SET_COIN = "SET_COIN";
     public const string SET_TEMPCOIN = "SET_TEMPCOIN";
     public const string SET_HEART = "SET_HEART";
-
-    public const string BATTLE_INIT = "BATTLE_INIT";
-    public const string BATTLE_BOSSTIPS = "BATTLE_BOSSTIPS";
-    public const string BATTLE_MARK = "BATTLE_MARK";
 
     public const string GAME_MAIN = "GAME_MAIN";
     public const string GAME_START = "GAME_START";
