@@ -29,11 +29,11 @@ namespace jalvoLia
                     return list[i] as T;
                 }
             }
-            T spr = GameObject.Instantiate(Resources.Load<T>(resPath));
-            spr.Init();
-            spr.SetParent(_parent);
-            list.Add(spr);
-            return spr;
+            T bullet = GameObject.Instantiate(Resources.Load<T>(resPath));
+            bullet.Init();
+            bullet.SetParent(_parent);
+            list.Add(bullet);
+            return bullet;
         }
 
         public void Clean()

@@ -55,16 +55,16 @@ namespace jalvoLia
             if (count == 0) return;
 
             //生成浮动金币
-            int coinIndex = count / 3;
-            if (coinIndex == 0)
+            int countPerCoin = count / 3;
+            if (countPerCoin == 0)
             {
                 floatCoin = _gameItemMgr.Spawn<FloatCoin>("GameObject/Item/FloatCoin", "GameObject/Item/FloatCoin");
                 floatCoin.SetInit(count);
                 floatCoin.Moving(pos, angle, 0.35f);
                 return;
             }
-            int lastCount = count - coinIndex * 2;
-            int[] coinList = { coinIndex, coinIndex, lastCount };
+            int lastCount = count - countPerCoin * 2;
+            int[] coinList = { countPerCoin, countPerCoin, lastCount };
             for (int i = 0; i < 3; i++)
             {
                 floatCoin = _gameItemMgr.Spawn<FloatCoin>("GameObject/Item/FloatCoin", "GameObject/Item/FloatCoin");
@@ -72,7 +72,7 @@ namespace jalvoLia
                 floatCoin.Moving(pos, angle + 90 * i, 0.35f);
             }
         }
-        public void SpawnFloatCoin(int count, int coinIndex, Vector2 pos)
+        public void SpawnFloatCoin(int count, int coinPieces, Vector2 pos)
         {
             FloatCoin floatCoin;
             float angle = Random.Range(0, 360);
@@ -81,12 +81,12 @@ namespace jalvoLia
 
             if (count == 0) return;
 
-            int coinCount = count / coinIndex;
+            int countPerCoin = count / coinPieces;
 
-            for (int i = 0; i < coinIndex; i++)
+            for (int i = 0; i < coinPieces; i++)
             {
                 floatCoin = _gameItemMgr.Spawn<FloatCoin>("GameObject/Item/FloatCoin", "GameObject/Item/FloatCoin");
-                floatCoin.SetInit(coinCount + (i == 0 ? count % coinIndex : 0));
+                floatCoin.SetInit(countPerCoin + (i == 0 ? count % coinPieces : 0));
                 floatCoin.Moving(pos, angle + 90 * i, 0.35f);
             }
         }
@@ -94,16 +94,15 @@ namespace jalvoLia
         public void SpawnCoinBulletCoin(int money, Vector2 pos)
         {
             FloatCoin floatCoin;
-            int count = money;
-            if (count == 0) return;
+            if (money == 0) return;
             floatCoin = _gameItemMgr.Spawn<FloatCoin>("GameObject/Item/FloatCoin", "GameObject/Item/FloatCoin");
-            floatCoin.SetInit(count);
+            floatCoin.SetInit(money);
             Vector3 points = Vector3.zero;
             points.x = (pos.x - GameGlobalData.CoinRecoverPos.x) / 4 + GameGlobalData.CoinRecoverPos.x;
             points.y = GameGlobalData.CoinRecoverPos.y - 2;
             Vector3[] path = new Vector3[]
             {
-                (Vector3)points+(Vector3)Random.insideUnitCircle*0.5f,
+                points+(Vector3)Random.insideUnitCircle*0.5f,
                 GameGlobalData.CoinRecoverPos
             };
             floatCoin.Moving(pos, 0.5f, path);
@@ -164,8 +163,7 @@ namespace jalvoLia
                     if (randomObj <= baseObj)
                     {
                         GameGlobalData.HasDropWeapon = true;
-                        Type type = (Type)UnityEngine.Random.Range((int)CoinManager.Type.FloatCoin, (int)CoinManager.Type.Wingman + 1);
-                        return type;
+                        return (Type)UnityEngine.Random.Range((int)CoinManager.Type.FloatCoin, (int)CoinManager.Type.Wingman + 1);
                     }
                 }
             }

@@ -26,9 +26,9 @@ namespace jalvoLia
             _isAddCoin = false;
         }
 
-        public void Moving(Vector2 pos, float angle, float distance)
+        public void Moving(Vector2 pos, float angle, float flyDuration)
         {
-            Moving(pos, angle, distance, GameGlobalData.CoinRecoverPos, 2.0f, 0.7f);
+            Moving(pos, angle, flyDuration, GameGlobalData.CoinRecoverPos, 2.0f, 0.7f);
         }
 
         public void Moving(Vector2 pos, float duration, Vector3[] path)
@@ -38,12 +38,12 @@ namespace jalvoLia
             anim.enabled = true;
         }
 
-        public void Moving(Vector2 pos, float angle, float distance, Vector2 target, float preMoveCircleRadius = 2f, float preMoveDuration = 0.7f)
+        public void Moving(Vector2 pos, float angle, float flyDuration, Vector2 target, float preMoveCircleRadius = 2f, float preMoveDuration = 0.7f)
         {
             _tran.localPosition = pos;
             _tran.DOMove(Quaternion.Euler(0, 0, angle) * Vector2.up * preMoveCircleRadius + _tran.localPosition, preMoveDuration).SetAutoKill().OnComplete(() =>
             {
-                _tran.DOMove(target, distance).SetAutoKill().OnComplete(Clean);
+                _tran.DOMove(target, flyDuration).SetAutoKill().OnComplete(Clean);
             }).SetEase(Ease.OutQuad);
             anim.enabled = true;
         }

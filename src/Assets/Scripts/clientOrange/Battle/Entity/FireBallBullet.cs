@@ -20,8 +20,8 @@ namespace jalvoLia
 
 
 
-        private Vector2 _scaleTo = Vector2.zero;
         private Vector2 _scaleFrom = Vector2.zero;
+        private Vector2 _scaleTo = Vector2.zero;
 
         private HitEffect _hitEffect;
         private float _moveDistance = 0;
@@ -36,8 +36,8 @@ namespace jalvoLia
             _wideHalf = wide / 2;
             _topPos = 9.6f + _wideHalf;
 
-            _scaleTo = Vector2.one * 0.5f;
-            _scaleFrom = Vector2.one * 1.2f;
+            _scaleFrom = Vector2.one * 0.5f;
+            _scaleTo = Vector2.one * 1.2f;
             _hitEffect = new HitEffect();
             _type = HitEffect.Type.Weapon_2;
         }
@@ -80,15 +80,14 @@ namespace jalvoLia
 
         public void ScaleTween()
         {
-            _tran.localScale = _scaleTo;
-            _tran.DOScale(_scaleFrom, 0.2f).SetAutoKill().SetAutoKill();
+            _tran.localScale = _scaleFrom;
+            _tran.DOScale(_scaleTo, 0.2f).SetAutoKill();
         }
 
         public void SetMoveSpeed(float angle)
         {
             _tran.localRotation = Quaternion.Euler(0,0,angle);
-            var vel = Quaternion.Euler(0, 0, angle) * Vector3.up * _speed;
-            _curMoveSpeed = vel;
+            _curMoveSpeed = Quaternion.Euler(0, 0, angle) * Vector3.up * _speed;
         }
 
         private void Moving()

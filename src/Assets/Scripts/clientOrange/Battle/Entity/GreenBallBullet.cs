@@ -57,7 +57,7 @@ namespace jalvoLia
         public override void Init()
         {
             base.Init();
-            _renderer.transform.DOBlendableRotateBy(new Vector3(0,0,30),1,RotateMode.Fast).SetLoops(-1,LoopType.Incremental); ;
+            _renderer.transform.DOBlendableRotateBy(new Vector3(0,0,30),1,RotateMode.Fast).SetLoops(-1,LoopType.Incremental);
         }
 
         public override void OnTriggerLogic(float ballValue)

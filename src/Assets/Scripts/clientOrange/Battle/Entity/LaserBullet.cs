@@ -45,20 +45,20 @@ namespace jalvoLia
         public void SetSize(float wide)
         {
             collider2d.enabled = false;
-            var wideHalf = _tran.localPosition.y;
-            if(wideHalf<=0)
+            var length = _tran.localPosition.y;
+            if(length<=0)
             {
-                wideHalf = wideHalf * -1 + 9.6f;
+                length = length * -1 + 9.6f;
             }
             else
             {
-                wideHalf = 9.6f - wideHalf;
+                length = 9.6f - length;
             }
 
             sprRenderer.transform.localScale = _origin;
-            sprRenderer.size = new Vector2(wide, wideHalf);
-            collider2d.size = new Vector2(wide -0.5f, wideHalf);
-            collider2d.offset = new Vector2(0, wideHalf / 2);
+            sprRenderer.size = new Vector2(wide, length);
+            collider2d.size = new Vector2(wide -0.5f, length);
+            collider2d.offset = new Vector2(0, length / 2);
             ZoomIn();
         }
 

@@ -55,13 +55,13 @@ namespace jalvoLia
         }
 
 
-        public void SetProperty(float atk,float scale,float netScale,float distance)
+        public void SetProperty(float atk,float scale,float netScale,float speed)
         {
             if(_atk != atk)
             {
                 _atk = atk;
             }
-            _speed = distance;
+            _speed = speed;
 
             if(_tran.localScale.x != scale)
             {

@@ -74,7 +74,7 @@ namespace jalvoLia
             {
                 buttle.tran.DOKill(false);
                 buttle.isDirty = true;
-            }); ;
+            });
         }
 
         #endregion

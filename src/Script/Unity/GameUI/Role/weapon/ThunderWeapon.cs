@@ -13,8 +13,8 @@ namespace jalvoLia
 
         #region Private Variables
         private const string ANIM_ROUND = "ThunderRound";
-        private const string ANIM_SCALE = "ThunderRotate";
-        private const string ANIM_ROTATE = "ThunderScale";
+        private const string ANIM_ROTATE = "ThunderRotate";
+        private const string ANIM_SCALE = "ThunderScale";
         private int _index;
 
         #endregion
@@ -44,7 +44,7 @@ namespace jalvoLia
         }
         protected override void OnComplete()
         {
-            anim.Play(ANIM_SCALE);
+            anim.Play(ANIM_ROTATE);
         }
 
         public void Fire()
