@@ -119,7 +119,7 @@ namespace UnityEngine
         }
     }
 
-    // The placeholder rules of DESIGN.md ("Placeholders").
+    // The blank parts a placeholder prefab answers with, and the setup Resources/Prefabs.txt gives them.
     internal static class Placeholders
     {
         private const int MaxBlankDepth = 3;
