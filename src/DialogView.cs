@@ -16,8 +16,8 @@ namespace jalvoLia
         public override void OnLoad()
         {
             base.OnLoad();
-            Transform layer90 = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
-            CreateView("GameUI/DialogView", layer90);
+            Transform layer = Singleton<UIViewManager>.Instance.GetLayerTran(UIViewManager.LAYER_SHORTEST);
+            CreateView("GameUI/DialogView", layer);
         }
 
         public override void OnInit()
