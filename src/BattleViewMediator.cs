@@ -228,7 +228,7 @@ namespace jalvoLia
             {
                 View.TxtLevels[i].text = (level + i).ToString();
                 if(level+i!=0)
-                { View.BossTou[i].gameObject.SetActive(levels[level + i - 1].IsBoss == 1); }
+                { View.BossTou[i].gameObject.SetActive(level + i <= levels.Length && levels[level + i - 1].IsBoss == 1); }
             }
             View.TxtLevels[0].transform.parent.gameObject.SetActive(level != 0);
         }

@@ -99,6 +99,23 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLastLevelSetsUpTheMainScreenWithNoBossMarkPastTheTableAndPlays()
+        {
+            // CurLevel stays at 19 after the last level; the strip shows 19 to 22, and only 20 is in the table
+            string dir = WorkDirWith("int CurLevel 19", "int WeaponID 0", "int OpenWeaponCount 1");
+            string output = GameProcess.Run("wait 2; show; tap BtnStart; press 360 300; wait 4; show", dir);
+            string screen = Screens(output)[0];
+
+            Assert.Contains("TranLevel/ImgLevel1/Tou", screen);
+            Assert.DoesNotContain("ImgLevel2/Tou", screen);
+            Assert.DoesNotContain("BtnNoSound", screen);
+            Assert.Contains("TxtProgress \"RESIDUE: 100%\"", screen);
+            Assert.Contains("audio: bgm_1", screen);
+            Assert.Contains("Umeng: StartLevel 20", output);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
         public void FailingOffersOneContinueThatGoesOnAndTheNextFailEndsTheLevel()
         {
             string dir = WorkDirWith();
